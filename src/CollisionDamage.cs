@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class CollisionDamage : MonoBehaviour
+{
+    public float damage = 10f;
+    public SchadensartenEnum Schadensart;
+    public float ZeitWiederholperiode = 1f;
+    private bool makeDamageAble = true;
+
+    private void OnTriggerEnter2D(Collider2D collision2)
+    {
+        if (collision2.CompareTag("Spieler"))
+        {
+            // Entering always hits at once, whatever the cooldown.
+            collision2.gameObject.GetComponent<HealthController>().ApplyDamage(damage, Schadensart);
+        }
+    }
+
+    private void OnTriggerStay2D(Collider2D collision2)
+    {
+
+        // While staying inside, damage repeats at most once per ZeitWiederholperiode seconds.
+        if (collision2.CompareTag("Spieler") && makeDamageAble == true)
+        {
+            collision2.gameObject.GetComponent<HealthController>().ApplyDamage(damage, Schadensart);
+            makeDamageAble = false;
+            Invoke("doFalsemakeDamageAble", ZeitWiederholperiode);
+        }
+    }
+    /// <summary>
+    /// Re-enables damage once the repeat period has passed.
+    /// </summary>
+    void doFalsemakeDamageAble()
+    {
+        makeDamageAble = true;
+    }
+}

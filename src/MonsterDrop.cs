@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Spawns loot and gold when the object is destroyed. Unity also calls OnDestroy when the scene
+/// unloads, so drops are created then too.
+/// </summary>
+public class MonsterDrop : MonoBehaviour
+{
+    public List<GameObject> WhatToDrop = new List<GameObject>();
+    public int WieVielGoldDrop;
+    public GameObject GoldCoinGameobjekt;
+
+    /// <summary>
+    /// Macht das wenn der Gegner stirbt er dropt was man farmen kann
+    /// </summary>
+    private void OnDestroy()
+    {
+        Debug.Log("OnDestroy");
+
+        //Gegenstände die dropen können
+        try
+        {
+            if (WhatToDrop != null)
+            {
+                for (int i = 0; i < WhatToDrop.Count; i++)
+                {
+                    GameObject xyz = Instantiate(WhatToDrop[i], transform.position - new Vector3(0, 0, 0), Quaternion.identity);
+                    // Activated explicitly so that inactive prefabs appear when they are dropped.
+                    xyz.SetActive(true);
+                }
+            }
+        }
+        catch
+        {
+        }
+
+        //Gold
+        try
+        {
+            Debug.Log("Miau23_1");
+            if (WieVielGoldDrop > 0)
+            {
+                Debug.Log("Miau23_2");
+                GameObject xyz = Instantiate(GoldCoinGameobjekt, transform.position - new Vector3(0, 0, 0), Quaternion.identity);
+                xyz.SetActive(true);
+                // The coin carries the whole amount, so there is one coin no matter how large the
+                // value is.
+                xyz.GetComponent<GoldCoinScript>().AnzahlGold = WieVielGoldDrop;
+            }
+        }
+        catch
+        {
+        }
+    }
+}
