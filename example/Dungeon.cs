@@ -29,12 +29,12 @@ public static class Dungeon
         wall.transform.SetParent(grid.transform);
 
         GameObject coin = Prefab("GoldCoin", "Coin", typeof(HeilungObjekte), typeof(GoldCoinScript));
-        GameObject trank = Item("Heiltrank", HeilungObjekte.ObjektArt.tränke, 1, o => { o.healthPoints = 30; o.StarthealthPoints = 25; o.manaPoints = 20; o.StartmanaPoints = 15; });
+        GameObject trank = Item("Heiltrank", HeilungObjekte.ObjektArt.tränke, 1, o => { o.healthPoints = o.StarthealthPoints = 30; o.manaPoints = o.StartmanaPoints = 20; });
         GameObject schwert = Item("Schwert", HeilungObjekte.ObjektArt.weaponN, 1, o => { });
         Weapon(schwert, Spells.Fireball, Spells.IceSpike, Spells.IceSpikeBurst3, Spells.magicArrowsMagenta1);
         GameObject helm = Item("Zauberhelm", HeilungObjekte.ObjektArt.helm, 1, o =>
         {
-            o.zusätzlicheHealth = 20; o.StartZusätzlicheHealth = 10; o.zusätzlicheMana = 20; o.StartzusätzlicheMana = 10;
+            o.zusätzlicheHealth = o.StartZusätzlicheHealth = 20; o.zusätzlicheMana = o.StartzusätzlicheMana = 20;
             o.zusätzlicheResistenz.Add(new Resistenz { Typ = SchadensartenEnum.Hieb, Betrag = 2 });
         }, Spells.Heilung);
         GameObject stiefel = Item("Blitzstiefel", HeilungObjekte.ObjektArt.stiefel, 2, o => { }, Spells.fireExplosion, Spells.flash);

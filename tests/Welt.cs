@@ -89,3 +89,40 @@ public abstract class SpielWelt : Welt
         Engine.RunFrame();
     }
 }
+
+/// <summary>A hero (a Dwarf, Thorin) who has just entered the dungeon from the dungeon menu.</summary>
+public abstract class DungeonWelt : SpielWelt
+{
+    protected static GameObject Spieler => GameObject.FindGameObjectWithTag("Spieler");
+    protected static Playercrontroller23 Steuerung => Spieler.GetComponent<Playercrontroller23>();
+    protected static HealthController Gesundheit => Spieler.GetComponent<HealthController>();
+    protected static InventorySystem Inventar => GameObject.FindGameObjectWithTag("canvas").GetComponent<InventorySystem>();
+    protected static TestScript Generator => GameObject.FindGameObjectWithTag("MapGen").GetComponent<TestScript>();
+
+    protected void Betreten(int seed = 7)
+    {
+        UnityEngine.Random.InitState(seed);
+        NeuerHeld("Thorin", 1);
+        Klick("Betreten");
+        Engine.RunFrame();
+    }
+
+    /// <summary>Puts the spawned monsters and items away, so that a test meets only what it places.</summary>
+    protected static void Ruhe()
+    {
+        foreach (GameObject o in Engine.Objects)
+        {
+            if (o.CompareTag("Monster") || o.CompareTag("Coin") || (o.CompareTag("objekt") && o.activeSelf)) o.SetActive(false);
+        }
+    }
+
+    protected static GameObject Platziere(GameObject prefab, Vector3 offset) =>
+        UnityEngine.Object.Instantiate(prefab, Spieler.transform.position + offset, Quaternion.identity);
+
+    protected static GameObject Monster(Vector3 offset, int art = 0) => Platziere(Generator.MonsterChanceDungeonToSpawn[art].MonsterChancePrefab, offset);
+    protected static GameObject Gegenstand(int art, Vector3 offset) => Platziere(Generator.ItemChanceDungeonToSpawn[art].ItemChancePrefab, offset);
+
+    protected static string Name(GameObject o) => o == null ? null : o.name.Replace("(Clone)", "");
+
+    protected static void Ziehe(int von, int nach) => Host.Drag(Host.Find("Item" + von), Host.Find("Slot" + nach));
+}
