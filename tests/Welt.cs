@@ -116,8 +116,13 @@ public abstract class DungeonWelt : SpielWelt
         }
     }
 
-    protected static GameObject Platziere(GameObject prefab, Vector3 offset) =>
-        UnityEngine.Object.Instantiate(prefab, Spieler.transform.position + offset, Quaternion.identity);
+    /// <summary>A copy of a prefab next to the hero, made active as MonsterDrop does (the start items deactivate their prefabs).</summary>
+    protected static GameObject Platziere(GameObject prefab, Vector3 offset)
+    {
+        GameObject go = UnityEngine.Object.Instantiate(prefab, Spieler.transform.position + offset, Quaternion.identity);
+        go.SetActive(true);
+        return go;
+    }
 
     protected static GameObject Monster(Vector3 offset, int art = 0) => Platziere(Generator.MonsterChanceDungeonToSpawn[art].MonsterChancePrefab, offset);
     protected static GameObject Gegenstand(int art, Vector3 offset) => Platziere(Generator.ItemChanceDungeonToSpawn[art].ItemChancePrefab, offset);

@@ -1,0 +1,102 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class KampfTests : DungeonWelt
+{
+    public KampfTests()
+    {
+        Betreten();
+        Ruhe();
+    }
+
+    /// <summary>A monster that stands still and does not look for the hero.</summary>
+    protected static GameObject Puppe(Vector3 offset, float health = 1000)
+    {
+        GameObject m = Monster(offset);
+        m.transform.Cast<Transform>().First(t => t.name == "Aggression").gameObject.SetActive(false);
+        Engine.RunFrame();
+        var stats = m.GetComponent<StatsVonGameObject>();
+        stats.Health = stats.maxHealth = health;
+        stats.healthReg = 0;
+        return m;
+    }
+
+    static GameObject Geschoss(GameObject von, float damage)
+    {
+        GameObject g = UnityEngine.Object.Instantiate(von.GetComponent<StandardMonster>().Geschoss, Spieler.transform.position, Quaternion.identity);
+        var n = g.GetComponent<NahkampfGeschossSkeleton1>();
+        n.Gegner = Spieler;
+        n.Summoner = von;
+        n.damage = damage;
+        n.ZeitReichweite = 0.5f;
+        return g;
+    }
+
+    [Fact]
+    public void AWeaponInSlot26AttacksWithAHitBoxAndABlockTurnsAHitIntoWeaponWear()
+    {
+        Host.Key(KeyCode.Escape, 0);
+        Ziehe(1, 26);
+        Host.Key(KeyCode.Escape, 0);
+        Assert.Equal("Schwert", Name(Steuerung.Weapon));
+        Assert.Equal(20.1f, Steuerung.waffenStatsDamage, 3);
+        Assert.Contains(Host.Find("Waffenrooter").transform.Cast<Transform>(), t => t.name == "SchwertBild(Clone)");
+
+        GameObject ziel = Puppe(new Vector3(2, 1, 0));
+        Sekunden(1);
+        float ausdauer = Steuerung.Ausdauer;
+        HeilungObjekte schwert = Steuerung.Weapon.GetComponent<HeilungObjekte>();
+        float haltbarkeit = schwert.Haltbarkeit;
+        Host.Run("aim " + ziel.transform.position.x + " " + ziel.transform.position.y);
+        Host.Key(KeyCode.J, 0);
+        Assert.Equal(ausdauer - 10, Steuerung.Ausdauer);
+        Sekunden(0.3f);
+        Assert.Equal(1000 - 20.1f, ziel.GetComponent<StatsVonGameObject>().Health, 2);
+        Assert.Equal(haltbarkeit - 2, schwert.Haltbarkeit);
+
+        Sekunden(0.5f);
+        ausdauer = Steuerung.Ausdauer;
+        string leben = Gesundheit.HealthText.text;
+        Host.Key(KeyCode.K, 0);
+        Assert.True(Steuerung.isBlocking);
+        Assert.Equal(ausdauer - 10, Steuerung.Ausdauer);
+        Geschoss(ziel, 5);
+        Engine.RunFrame();
+        Assert.Equal(haltbarkeit - 7, schwert.Haltbarkeit);
+        Assert.Equal(leben, Gesundheit.HealthText.text);
+        Sekunden(0.2f);
+        Geschoss(ziel, 5);
+        Engine.RunFrame();
+        Assert.NotEqual(leben, Gesundheit.HealthText.text);
+        Assert.Equal(haltbarkeit - 7, schwert.Haltbarkeit);
+    }
+
+    [Fact]
+    public void DamageLessFlatThenPercentResistancesIsLoggedAndShownAndTimedResistancesEnd()
+    {
+        Sekunden(2.5f);
+        Gesundheit.AddPlayerResistenz(new Resistenz { Typ = SchadensartenEnum.Gift, Betrag = 4, Dauer = 2 });
+        Gesundheit.AddPlayerResistenz(new Resistenz { Typ = SchadensartenEnum.Gift, Betrag = 50, inProzent = true });
+        Gesundheit.ApplyDamage(10, SchadensartenEnum.Gift);
+        Assert.Equal("(96/100)", Gesundheit.HealthText.text);
+        Assert.Equal(0.96f, Gesundheit.healthGui.fillAmount, 3);
+        Assert.Contains("Der Spieler hat 4 Schaden bekommen vom Schadentyp Gift", Host.Find("SpielLog").GetComponent<Text>().text);
+        Assert.Equal(Color.red, Spieler.GetComponent<SpriteRenderer>().color);
+        Sekunden(0.5f);
+        Assert.Equal(Color.white, Spieler.GetComponent<SpriteRenderer>().color);
+        Sekunden(2);
+        Assert.Equal("(98/100)", Gesundheit.HealthText.text);
+        Gesundheit.ApplyDamage(10, SchadensartenEnum.Gift);
+        Assert.Equal("(88/100)", Gesundheit.HealthText.text);
+    }
+
+    [Fact]
+    public void AtZeroHealthTheHeroDiesAndTheDungeonMenuOpens()
+    {
+        Gesundheit.ApplyDamage(1000, SchadensartenEnum.Blut);
+        Engine.RunFrame();
+        Assert.Equal(3, Application.loadedLevel);
+    }
+}
