@@ -11,17 +11,6 @@ public class KampfTests : DungeonWelt
         Ruhe();
     }
 
-    /// <summary>A monster that stands still and does not look for the hero.</summary>
-    protected static GameObject Puppe(Vector3 offset, float health = 1000)
-    {
-        GameObject m = Monster(offset);
-        m.transform.Cast<Transform>().First(t => t.name == "Aggression").gameObject.SetActive(false);
-        Engine.RunFrame();
-        var stats = m.GetComponent<StatsVonGameObject>();
-        stats.Health = stats.maxHealth = health;
-        stats.healthReg = 0;
-        return m;
-    }
 
     static GameObject Geschoss(GameObject von, float damage)
     {

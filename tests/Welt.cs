@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -125,6 +126,18 @@ public abstract class DungeonWelt : SpielWelt
     }
 
     protected static GameObject Monster(Vector3 offset, int art = 0) => Platziere(Generator.MonsterChanceDungeonToSpawn[art].MonsterChancePrefab, offset);
+    /// <summary>A monster that stands still and does not look for the hero.</summary>
+    protected static GameObject Puppe(Vector3 offset, float health = 1000)
+    {
+        GameObject m = Monster(offset);
+        System.Linq.Enumerable.First(m.transform.Cast<Transform>(), t => t.name == "Aggression").gameObject.SetActive(false);
+        Engine.RunFrame();
+        var stats = m.GetComponent<StatsVonGameObject>();
+        stats.Health = stats.maxHealth = health;
+        stats.healthReg = 0;
+        return m;
+    }
+
     protected static GameObject Gegenstand(int art, Vector3 offset) => Platziere(Generator.ItemChanceDungeonToSpawn[art].ItemChancePrefab, offset);
 
     protected static string Name(GameObject o) => o == null ? null : o.name.Replace("(Clone)", "");

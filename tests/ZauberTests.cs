@@ -82,17 +82,6 @@ public class ZauberWirkungTests : DungeonWelt
         Sekunden(1);
     }
 
-    /// <summary>A monster that stands still and does not look for the hero.</summary>
-    static StatsVonGameObject Puppe(Vector3 offset)
-    {
-        GameObject m = Monster(offset);
-        m.transform.Cast<Transform>().First(t => t.name == "Aggression").gameObject.SetActive(false);
-        Engine.RunFrame();
-        var stats = m.GetComponent<StatsVonGameObject>();
-        stats.Health = stats.maxHealth = 1000;
-        stats.healthReg = 0;
-        return stats;
-    }
 
     static void Wirke(Spells spell, Vector3 ziel)
     {
@@ -106,7 +95,7 @@ public class ZauberWirkungTests : DungeonWelt
     public void ProjectilesAndParticlesDamageTheMonsterTheyReach()
     {
         Assert.Equal(10, Inventar.VerfuegbareSpells.Count);
-        StatsVonGameObject m = Puppe(new Vector3(2.5f, 0.5f, 0));
+        StatsVonGameObject m = Puppe(new Vector3(2.5f, 0.5f, 0)).GetComponent<StatsVonGameObject>();
         Vector3 ziel = m.transform.position;
         Wirke(Spells.Fireball, ziel);
         Sekunden(0.5f);
@@ -127,7 +116,7 @@ public class ZauberWirkungTests : DungeonWelt
     [Fact]
     public void FlightBallRuneAndExplosionHitMonstersNearTheMouse()
     {
-        StatsVonGameObject m = Puppe(new Vector3(2.5f, 0.5f, 0));
+        StatsVonGameObject m = Puppe(new Vector3(2.5f, 0.5f, 0)).GetComponent<StatsVonGameObject>();
         Vector3 ziel = m.transform.position;
         Wirke(Spells.magicFlightBall, ziel);
         Sekunden(1.5f);
