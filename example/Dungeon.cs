@@ -419,7 +419,7 @@ public static class Dungeon
         Mark(GameObject.FindGameObjectsWithTag("Coin"), '$');
         Mark(GameObject.FindGameObjectsWithTag("Monster"), 'M');
         Mark(GameObject.FindGameObjectsWithTag("Spieler"), '@');
-        var sb = new StringBuilder();
+        var sb = new StringBuilder($"x {minX} to {maxX} (left to right), y {maxY} to {minY} (top to bottom)\n");
         for (int y = maxY; y >= minY; y--)
         {
             for (int x = minX; x <= maxX; x++)

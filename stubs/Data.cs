@@ -30,7 +30,7 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath => Engine.PersistentDataPath;
-        public static string version => Engine.Version ?? Assembly.GetEntryAssembly()?.GetName().Version?.ToString(3) ?? "1.0.0";
+        public static string version => Assembly.GetEntryAssembly()?.GetName().Version?.ToString(3) ?? "1.0.0";
         public static int loadedLevel => Engine.loadedScene;
         public static void Quit() => Engine.QuitRequested = true;
         public static void OpenURL(string url) => Console.WriteLine("Open URL: " + url);

@@ -33,7 +33,6 @@ namespace UnityEngine
         public static bool QuitRequested;
         /// <summary>Where PlayerPrefs and the save files live.</summary>
         public static string PersistentDataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "DungeonGame");
-        public static string Version;
 
         /// <summary>Forgets every object, scene, prefab link, time and input: a new, empty world.</summary>
         public static void Reset()
