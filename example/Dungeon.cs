@@ -214,6 +214,8 @@ public static class Dungeon
         hud = new Hud();
 
         var panels = Ui("Inventar", canvas.transform, 1500, 600);
+        Ui("InventarHintergrund", panels.transform, 1500, 600, typeof(Image));
+        Ui("InventarRahmen", panels.transform, 1500, 600, typeof(Image));
         hud.Left = Ui("LeftSlots", panels.transform, 1300, 600);
         hud.Right = Ui("RightSlots", panels.transform, 1700, 600);
         hud.Bag = Ui("BagbackSlots", panels.transform, 1500, 200);

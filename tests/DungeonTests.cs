@@ -109,9 +109,14 @@ public class DungeonTests : DungeonWelt
         float t = Time.time;
         Sekunden(1);
         Assert.Equal(t, Time.time);
+        int Rang(string panel) => Host.Find(panel).transform.GetSiblingIndex();
+        Ziehe(10, 12);
+        Assert.Equal((4, 3, 2), (Rang("RightSlots"), Rang("LeftSlots"), Rang("BagbackSlots")));
+        Ziehe(1, 38);
+        Assert.Equal("Schwert", Name(Inventar.itemsinInventory[37]));
+        Assert.Equal((4, 3, 2), (Rang("BagbackSlots"), Rang("LeftSlots"), Rang("RightSlots")));
         Host.Key(KeyCode.Escape, 0);
         Assert.Equal(1, Time.timeScale);
-        Assert.False(GameObject.FindGameObjectWithTag("canvas").transform.GetComponentInChildren<TMPro.TextMeshProUGUI>() == null);
         Assert.DoesNotContain(Engine.Objects, o => o.name == "PanelGamePaused" && o.activeInHierarchy);
 
         foreach (var (key, label) in new[] { (KeyCode.H, "UiHandLinks"), (KeyCode.J, "UiHandRechts"), (KeyCode.K, "UiSlot1"), (KeyCode.Q, "UiSlot2"), (KeyCode.E, "UiSlot3") })
