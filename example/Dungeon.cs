@@ -72,8 +72,8 @@ public static class Dungeon
             gen.ItemChanceDungeonToSpawn.Add(new ItemChanceDungeon { ItemSpawnChance = chance, ItemChancePrefab = item });
         }
 
-        GameObject canvas = Canvas(out InventorySystem inv, out Spellsprefabslist spells, out Hud hud);
-        GameObject spieler = Spieler(canvas, inv, spells, hud);
+        GameObject canvas = Canvas();
+        Spieler(canvas);
 
         var log = new GameObject("SpielLog", typeof(RectTransform), typeof(Text), typeof(SpielLogScript));
         log.tag = "SpielLog";
@@ -196,32 +196,22 @@ public static class Dungeon
         return m;
     });
 
-    /// <summary>The HUD parts that the hero's scripts point at.</summary>
-    public class Hud
-    {
-        public Image Health, Mana, Ausdauer;
-        public Text HealthText, ManaText;
-        public GameObject HandLinks, HandRechts, Slot1, Slot2, Slot3, Pause, InventarArmor, Backbag, Left, Right, Bag;
-        public Image ArmorInventar;
-    }
-
-    static GameObject Canvas(out InventorySystem inv, out Spellsprefabslist spells, out Hud hud)
+    static GameObject Canvas()
     {
         var canvas = Ui("Canvas", null, 960, 540);
         canvas.tag = "canvas";
-        inv = canvas.AddComponent<InventorySystem>();
-        spells = canvas.AddComponent<Spellsprefabslist>();
-        hud = new Hud();
+        var inv = canvas.AddComponent<InventorySystem>();
+        var spells = canvas.AddComponent<Spellsprefabslist>();
 
         var panels = Ui("Inventar", canvas.transform, 1500, 600);
         Ui("InventarHintergrund", panels.transform, 1500, 600, typeof(Image));
         Ui("InventarRahmen", panels.transform, 1500, 600, typeof(Image));
-        hud.Left = Ui("LeftSlots", panels.transform, 1300, 600);
-        hud.Right = Ui("RightSlots", panels.transform, 1700, 600);
-        hud.Bag = Ui("BagbackSlots", panels.transform, 1500, 200);
+        var left = Ui("LeftSlots", panels.transform, 1300, 600);
+        var right = Ui("RightSlots", panels.transform, 1700, 600);
+        var bag = Ui("BagbackSlots", panels.transform, 1500, 200);
         for (int i = 1; i <= SlotCount; i++)
         {
-            GameObject panel = i >= 36 ? hud.Bag : i >= 8 && i < 16 ? hud.Right : hud.Left;
+            GameObject panel = i >= 36 ? bag : i >= 8 && i < 16 ? right : left;
             var slot = Ui("Slot" + i, panel.transform, 1100 + ((i - 1) % 8) * 100, 1000 - ((i - 1) / 8) * 100, typeof(BoxCollider2D), typeof(Image));
             slot.tag = "slot";
             slot.GetComponent<BoxCollider2D>().size = new Vector2(80, 80);
@@ -253,20 +243,18 @@ public static class Dungeon
         inv.BildItem = Ui("BildItem", canvas.transform, 1300, 150, typeof(Image)).GetComponent<Image>();
         inv.ItemInfoText = Label("ItemInfoText", canvas.transform, 1500, 150);
 
-        hud.Health = Ui("HealthBar", canvas.transform, 200, 1040, typeof(Image)).GetComponent<Image>();
-        hud.HealthText = Ui("HealthText", canvas.transform, 200, 1010, typeof(Text)).GetComponent<Text>();
-        hud.Mana = Ui("ManaBar", canvas.transform, 200, 980, typeof(Image)).GetComponent<Image>();
-        hud.ManaText = Ui("ManaText", canvas.transform, 200, 950, typeof(Text)).GetComponent<Text>();
-        hud.Ausdauer = Ui("AusdauerBar", canvas.transform, 200, 920, typeof(Image)).GetComponent<Image>();
+        Ui("HealthBar", canvas.transform, 200, 1040, typeof(Image));
+        Ui("HealthText", canvas.transform, 200, 1010, typeof(Text));
+        Ui("ManaBar", canvas.transform, 200, 980, typeof(Image));
+        Ui("ManaText", canvas.transform, 200, 950, typeof(Text));
+        Ui("AusdauerBar", canvas.transform, 200, 920, typeof(Image));
         string[] labels = { "UiHandLinks", "UiHandRechts", "UiSlot1", "UiSlot2", "UiSlot3" };
         string[] captions = { "H", "J", "K", "Q", "E" };
-        var hudLabels = labels.Select((l, i) => Ui(l, canvas.transform, 100 + i * 60, 60, typeof(Text))).ToArray();
-        for (int i = 0; i < labels.Length; i++) hudLabels[i].GetComponent<Text>().text = captions[i];
-        (hud.HandLinks, hud.HandRechts, hud.Slot1, hud.Slot2, hud.Slot3) = (hudLabels[0], hudLabels[1], hudLabels[2], hudLabels[3], hudLabels[4]);
-        hud.Pause = Label("PanelGamePaused", canvas.transform, 960, 540, "Pause");
-        hud.InventarArmor = Ui("InventarArmor", canvas.transform, 1300, 600, typeof(Image));
-        hud.ArmorInventar = Ui("ArmorInventar", canvas.transform, 1300, 600, typeof(Image)).GetComponent<Image>();
-        hud.Backbag = Ui("BackbagInventory", canvas.transform, 1500, 200, typeof(Image));
+        for (int i = 0; i < labels.Length; i++) Ui(labels[i], canvas.transform, 100 + i * 60, 60, typeof(Text)).GetComponent<Text>().text = captions[i];
+        Label("PanelGamePaused", canvas.transform, 960, 540, "Pause");
+        Ui("InventarArmor", canvas.transform, 1300, 600, typeof(Image));
+        Ui("ArmorInventar", canvas.transform, 1300, 600, typeof(Image));
+        Ui("BackbagInventory", canvas.transform, 1500, 200, typeof(Image));
 
         spells.Spellprefabs.Add(Engine.MakePrefab(() =>
         {
@@ -304,8 +292,12 @@ public static class Dungeon
         return canvas;
     }
 
-    static GameObject Spieler(GameObject canvas, InventorySystem inv, Spellsprefabslist spells, Hud hud)
+    /// <summary>The hero, pointed at the canvas parts that its scripts use.</summary>
+    static GameObject Spieler(GameObject canvas)
     {
+        var inv = canvas.GetComponent<InventorySystem>();
+        var spells = canvas.GetComponent<Spellsprefabslist>();
+        GameObject Teil(string name) => Engine.Objects.First(o => o.name == name && o.transform.root == canvas.transform);
         var spieler = new GameObject("Spieler", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator));
         spieler.tag = "Spieler";
         spieler.layer = LayerMask.NameToLayer("Player");
@@ -342,9 +334,9 @@ public static class Dungeon
 
         var pc = spieler.AddComponent<Playercrontroller23>();
         pc.speed = 0.1f;
-        pc.ManaGui = hud.Mana;
-        pc.ManaText = hud.ManaText;
-        pc.AusdauerGui = hud.Ausdauer;
+        pc.ManaGui = Teil("ManaBar").GetComponent<Image>();
+        pc.ManaText = Teil("ManaText").GetComponent<Text>();
+        pc.AusdauerGui = Teil("AusdauerBar").GetComponent<Image>();
         pc.spawnPoint = spawn.transform;
         pc.groundCheck = groundCheck.transform;
         pc.whatIsGround = 1 << LayerMask.NameToLayer("Grid");
@@ -364,22 +356,22 @@ public static class Dungeon
         pc.fireballPrefab = spells.Spellprefabs[0];
 
         var hc = spieler.AddComponent<HealthController>();
-        hc.healthGui = hud.Health;
-        hc.HealthText = hud.HealthText;
+        hc.healthGui = Teil("HealthBar").GetComponent<Image>();
+        hc.HealthText = Teil("HealthText").GetComponent<Text>();
 
         var gui = spieler.AddComponent<GUI_Manager>();
-        gui.UiHandLinks = hud.HandLinks;
-        gui.UiHandRechts = hud.HandRechts;
-        gui.UiSlot1 = hud.Slot1;
-        gui.UiSlot2 = hud.Slot2;
-        gui.UiSlot3 = hud.Slot3;
-        gui.PanelGamePaused = hud.Pause;
-        gui.InventarArmor = hud.InventarArmor;
-        gui.ArmorInventar = hud.ArmorInventar;
-        gui.BackbagInventory = hud.Backbag;
-        gui.LeftSlots = hud.Left;
-        gui.RightSlots = hud.Right;
-        gui.BagbackSlots = hud.Bag;
+        gui.UiHandLinks = Teil("UiHandLinks");
+        gui.UiHandRechts = Teil("UiHandRechts");
+        gui.UiSlot1 = Teil("UiSlot1");
+        gui.UiSlot2 = Teil("UiSlot2");
+        gui.UiSlot3 = Teil("UiSlot3");
+        gui.PanelGamePaused = Teil("PanelGamePaused");
+        gui.InventarArmor = Teil("InventarArmor");
+        gui.ArmorInventar = Teil("ArmorInventar").GetComponent<Image>();
+        gui.BackbagInventory = Teil("BackbagInventory");
+        gui.LeftSlots = Teil("LeftSlots");
+        gui.RightSlots = Teil("RightSlots");
+        gui.BagbackSlots = Teil("BagbackSlots");
         return spieler;
     }
 
