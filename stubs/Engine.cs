@@ -19,7 +19,7 @@ namespace UnityEngine
         static List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static List<(Object obj, double at)> pendingDestroy = new List<(Object, double)>();
         static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         internal static bool buildingPrefab;
         internal static double time, fixedTime, unscaledTime;
@@ -323,14 +323,14 @@ namespace UnityEngine
         internal static bool Call(MonoBehaviour mb, string name, params object[] args)
         {
             Type type = mb.GetType();
-            if (!methods.TryGetValue((type, name), out MethodInfo m))
+            if (!methods.TryGetValue((type, name, args.Length), out MethodInfo m))
             {
                 for (Type t = type; t != null && m == null; t = t.BaseType)
                 {
                     m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                         .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= args.Length);
                 }
-                methods[(type, name)] = m;
+                methods[(type, name, args.Length)] = m;
             }
             if (m == null) return false;
             try
