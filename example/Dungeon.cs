@@ -203,7 +203,8 @@ public static class Dungeon
         var inv = canvas.AddComponent<InventorySystem>();
         var spells = canvas.AddComponent<Spellsprefabslist>();
 
-        var panels = Ui("Inventar", canvas.transform, 1500, 600);
+        // GUI_Manager's InventarArmor: the slot panels, shown while paused (ItemDragHandler orders them at indices 2-4).
+        var panels = Ui("InventarArmor", canvas.transform, 1500, 600);
         Ui("InventarHintergrund", panels.transform, 1500, 600, typeof(Image));
         Ui("InventarRahmen", panels.transform, 1500, 600, typeof(Image));
         var left = Ui("LeftSlots", panels.transform, 1300, 600);
@@ -221,6 +222,7 @@ public static class Dungeon
             inv.itemsinInventory.Add(null);
             inv.ArmorInventoryPrefabs.Add(null);
         }
+        panels.SetActive(false);
         inv.SpellSlotUISelectedSprite = Art("SpellSlotAusgewaehlt");
         inv.SpellSlotUIBorderNormalSprite = Art("SpellSlotRahmen");
         inv.SpellSlotsUIBackground = Art("SpellSlotLeer");
@@ -252,7 +254,6 @@ public static class Dungeon
         string[] captions = { "H", "J", "K", "Q", "E" };
         for (int i = 0; i < labels.Length; i++) Ui(labels[i], canvas.transform, 100 + i * 60, 60, typeof(Text)).GetComponent<Text>().text = captions[i];
         Label("PanelGamePaused", canvas.transform, 960, 540, "Pause");
-        Ui("InventarArmor", canvas.transform, 1300, 600, typeof(Image));
         Ui("ArmorInventar", canvas.transform, 1300, 600, typeof(Image));
         Ui("BackbagInventory", canvas.transform, 1500, 200, typeof(Image));
 
@@ -408,10 +409,10 @@ public static class Dungeon
         {
             foreach (GameObject o in objects) marks[((int)Math.Floor(o.transform.position.x), (int)Math.Floor(o.transform.position.y))] = ch;
         }
-        Mark(Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<DungeonExitScript>() != null), 'E');
         Mark(GameObject.FindGameObjectsWithTag("objekt"), 'i');
         Mark(GameObject.FindGameObjectsWithTag("Coin"), '$');
         Mark(GameObject.FindGameObjectsWithTag("Monster"), 'M');
+        Mark(Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<DungeonExitScript>() != null), 'E');
         Mark(GameObject.FindGameObjectsWithTag("Spieler"), '@');
         var sb = new StringBuilder($"x {minX} to {maxX} (left to right), y {maxY} to {minY} (top to bottom)\n");
         for (int y = maxY; y >= minY; y--)

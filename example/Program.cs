@@ -40,6 +40,7 @@ public static class Host
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+        int loads = Engine.ScenesLoaded;
         switch (w[0])
         {
             case "click": Click(Find(w[1], w.Length > 2 ? int.Parse(w[2]) : 1)); break;
@@ -55,6 +56,12 @@ public static class Host
             case "show": Engine.RunFrame(); Show(); break;
             case "map": Engine.RunFrame(); Console.Write(Dungeon.Map()); break;
             default: throw new ArgumentException("unknown command " + w[0]);
+        }
+        // A player sees a scene that the command loaded only after its objects have started.
+        while (Engine.ScenesLoaded != loads && !Engine.QuitRequested)
+        {
+            loads = Engine.ScenesLoaded;
+            Engine.RunFrame();
         }
     }
 

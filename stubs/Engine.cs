@@ -26,6 +26,8 @@ namespace UnityEngine
         internal static int frameCount;
         static int? pendingScene;
         internal static int loadedScene = -1;
+        /// <summary>Counts the scenes loaded; the host compares it to see whether a command loaded one.</summary>
+        public static int ScenesLoaded { get; private set; }
 
         /// <summary>Screen size in pixels, used by the camera's mapping.</summary>
         public static float ScreenWidth = 1920, ScreenHeight = 1080;
@@ -132,6 +134,7 @@ namespace UnityEngine
             }
             pendingDestroy.RemoveAll(p => p.obj.destroyed);
             loadedScene = index;
+            ScenesLoaded++;
             scenes[index].build();
         }
 

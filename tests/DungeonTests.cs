@@ -103,9 +103,11 @@ public class DungeonTests : DungeonWelt
     {
         Betreten();
         Ruhe();
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "Slot1" && o.activeInHierarchy);
         Host.Key(KeyCode.Escape, 0);
         Assert.Equal(0, Time.timeScale);
         Assert.True(Host.Find("PanelGamePaused").activeSelf);
+        Assert.True(Host.Find("Slot1").activeInHierarchy);
         float t = Time.time;
         Sekunden(1);
         Assert.Equal(t, Time.time);
@@ -117,7 +119,7 @@ public class DungeonTests : DungeonWelt
         Assert.Equal((4, 3, 2), (Rang("BagbackSlots"), Rang("LeftSlots"), Rang("RightSlots")));
         Host.Key(KeyCode.Escape, 0);
         Assert.Equal(1, Time.timeScale);
-        Assert.DoesNotContain(Engine.Objects, o => o.name == "PanelGamePaused" && o.activeInHierarchy);
+        Assert.DoesNotContain(Engine.Objects, o => (o.name == "PanelGamePaused" || o.name == "Slot1") && o.activeInHierarchy);
 
         foreach (var (key, label) in new[] { (KeyCode.H, "UiHandLinks"), (KeyCode.J, "UiHandRechts"), (KeyCode.K, "UiSlot1"), (KeyCode.Q, "UiSlot2"), (KeyCode.E, "UiSlot3") })
         {

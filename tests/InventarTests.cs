@@ -40,6 +40,7 @@ public class InventarTests : DungeonWelt
         Host.Key(KeyCode.Keypad2, 0);
         Assert.Equal("(80/100)", Gesundheit.HealthText.text);
 
+        Host.Key(KeyCode.Escape, 0);
         Host.Run("aim Slot1");
         Host.Key(KeyCode.Q, 0);
         Assert.Null(Inventar.itemsinInventory[0]);
