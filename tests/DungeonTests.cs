@@ -154,7 +154,6 @@ public class DungeonTests : DungeonWelt
 
         Klick("Speichern");
         Klick("Betreten");
-        Engine.RunFrame();
         Assert.Equal(4, Application.loadedLevel);
         Assert.Equal("7", Host.Find("GoldText").GetComponent<Text>().text);
         Assert.Equal("Schwert", Name(Inventar.itemsinInventory[25]));

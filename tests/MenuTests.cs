@@ -27,7 +27,6 @@ public class MenuTests : SpielWelt
     public void CreatingAHeroStepsRacesAndClassesWithWrapAroundAndWritesItsFile()
     {
         Klick("NeuesSpiel");
-        Engine.RunFrame();
         Assert.Equal("Human", Text("CCMenuRaceText"));
         Klick("PrevRace");
         Assert.Equal("Troll", Text("CCMenuRaceText"));
@@ -59,7 +58,6 @@ public class MenuTests : SpielWelt
         NeuerHeld("Aragorn");
         Klick("Zurueck");
         Klick("Laden");
-        Engine.RunFrame();
         var zeilen = Engine.Objects.Where(o => o.name == "GameSessionRow(Clone)").ToList();
         Assert.Equal(2, zeilen.Count);
         Assert.Equal(new[] { "Aragorn", "Human Krieger", "Thorin", "Dwarf Krieger" },
@@ -67,7 +65,6 @@ public class MenuTests : SpielWelt
         Klick("GameSessionRow(Clone)", 2);
         Assert.Equal("Thorin", PlayerPrefs.GetString("currentGameSession"));
         Assert.Equal(3, Application.loadedLevel);
-        Engine.RunFrame();
         Assert.Equal("Dwarf", Host.Find("DMPLayerImageBody").GetComponent<Image>().sprite.name);
         Engine.LoadScene(1);
         Engine.RunFrame();

@@ -78,7 +78,7 @@ public abstract class SpielWelt : Welt
         Engine.RunFrame();
     }
 
-    protected static void Klick(string name, int n = 1) => Host.Click(Host.Find(name, n));
+    protected static void Klick(string name, int n = 1) => Host.Run("click " + name + " " + n);
     protected static string Text(string name, int n = 1) => Host.Find(name, n).GetComponent<TMPro.TextMeshProUGUI>().text;
 
     protected static void NeuerHeld(string name, int rassenSchritte = 0)
@@ -87,7 +87,6 @@ public abstract class SpielWelt : Welt
         for (int i = 0; i < rassenSchritte; i++) Klick("NextRace");
         Host.Run("type NameInput " + name);
         Klick("Fertig");
-        Engine.RunFrame();
     }
 }
 
@@ -105,7 +104,6 @@ public abstract class DungeonWelt : SpielWelt
         UnityEngine.Random.InitState(seed);
         NeuerHeld("Thorin", 1);
         Klick("Betreten");
-        Engine.RunFrame();
     }
 
     /// <summary>Puts the spawned monsters and items away, so that a test meets only what it places.</summary>
