@@ -30,10 +30,10 @@ public class AttackBarM : MonoBehaviour
 
     void updateAttacktemp()
     {
-        // Stops refilling once the next step would reach the full value.
-        if (attacktemp + attackSpeedDurch10 < attackSpeedCurrentCall)
+        // The last step stops at the full value, which updateAttackGuiMView then keeps.
+        if (attacktemp < attackSpeedCurrentCall)
         {
-            attacktemp += attackSpeedDurch10;
+            attacktemp = Mathf.Min(attacktemp + attackSpeedDurch10, attackSpeedCurrentCall);
             updateAttackGuiMView();
         }
     }

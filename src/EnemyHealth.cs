@@ -29,8 +29,8 @@ public class EnemyHealth : MonoBehaviour
                 schadeninProzent += MonsterResistenzenList[i].Betrag;
             }
         }
-        schadensSum = schadensSum + ((schadensSum / 100) * schadeninProzent);
         damage -= schadensSum;
+        damage -= (damage / 100) * schadeninProzent;
         damage = Mathf.Max(damage, 0);
 
         Debug.Log("................................");
@@ -46,6 +46,14 @@ public class EnemyHealth : MonoBehaviour
     }
 
     private bool isDamageable = true;
+
+    void Start()
+    {
+        // The first regeneration tick comes one step after the start, so a monster spawned late does
+        // not catch up tick by tick.
+        nextActionTime = Time.time / 2 + GetComponent<StatsVonGameObject>().periodOfHealthReg;
+    }
+
     //Heillife
     void Update()
     {
@@ -56,6 +64,7 @@ public class EnemyHealth : MonoBehaviour
             if (GetComponent<StatsVonGameObject>().Health < GetComponent<StatsVonGameObject>().maxHealth)
             {
                 GetComponent<StatsVonGameObject>().Health += GetComponent<StatsVonGameObject>().healthReg;
+                GetComponent<StatsVonGameObject>().Health = Mathf.Min(GetComponent<StatsVonGameObject>().Health, GetComponent<StatsVonGameObject>().maxHealth);
                 UpdateViewMonster();
             }
         }

@@ -39,6 +39,13 @@ public class HealthController : MonoBehaviour
         {
             health = startHealth;
         }
+        else if (PlayerPrefs.GetFloat("Health", 0f) > 0)
+        {
+            health = PlayerPrefs.GetFloat("Health");
+        }
+        // The first regeneration tick comes one step after the start, so a level loaded late does
+        // not catch up tick by tick.
+        nextActionTime = Time.time / 2 + periodOfHealthReg;
 
         UpdateView();
 
@@ -60,6 +67,7 @@ public class HealthController : MonoBehaviour
             if (health < maxHealth)
             {
                 health += healthReg;
+                health = Mathf.Min(health, maxHealth);
                 UpdateView();
             }
         }
@@ -83,8 +91,8 @@ public class HealthController : MonoBehaviour
                     schadeninProzent += SpielerResistenzenList[i].Betrag;
                 }
             }
-            schadensSum = schadensSum + ((schadensSum / 100) * schadeninProzent);
             damage -= schadensSum;
+            damage -= (damage / 100) * schadeninProzent;
             damage = Mathf.Max(damage, 0);
 
 

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Spawns loot and gold when the object is destroyed. Unity also calls OnDestroy when the scene
-/// unloads, so drops are created then too.
+/// Spawns loot and gold when the object is destroyed, but not when the scene unloads or the game
+/// quits, where Unity calls OnDestroy too.
 /// </summary>
 public class MonsterDrop : MonoBehaviour
 {
@@ -17,6 +17,10 @@ public class MonsterDrop : MonoBehaviour
     private void OnDestroy()
     {
         Debug.Log("OnDestroy");
+        if (!gameObject.scene.isLoaded)
+        {
+            return;
+        }
 
         //Gegenstände die dropen können
         try
@@ -31,8 +35,9 @@ public class MonsterDrop : MonoBehaviour
                 }
             }
         }
-        catch
+        catch (System.Exception e)
         {
+            Debug.LogError(e);
         }
 
         //Gold
@@ -49,8 +54,9 @@ public class MonsterDrop : MonoBehaviour
                 xyz.GetComponent<GoldCoinScript>().AnzahlGold = WieVielGoldDrop;
             }
         }
-        catch
+        catch (System.Exception e)
         {
+            Debug.LogError(e);
         }
     }
 }

@@ -51,8 +51,8 @@ public class NahkampfGeschossSkeleton1 : MonoBehaviour
 
             if (istRückstossAktiviert && RückstossStärke != 0 && collision.gameObject.GetComponent<Rigidbody2D>() != null && collision.gameObject.GetComponent<Playercrontroller23>() != null && !GameObject.FindGameObjectWithTag("Spieler").gameObject.GetComponent<Playercrontroller23>().isBlocking)
             {
-                // Knockback is set only for a target that is not the player, or for a player who
-                // is grounded.
+                // Knockback pushes only a target that is not the player, or a player who is
+                // grounded.
                 if (collision.gameObject != GameObject.FindGameObjectWithTag("Spieler").gameObject || GameObject.FindGameObjectWithTag("Spieler").gameObject.GetComponent<Playercrontroller23>().isGrounded)
                 {
 
@@ -71,6 +71,7 @@ public class NahkampfGeschossSkeleton1 : MonoBehaviour
                     }
 
                     Debug.Log("RückstossRichtung " + RückstossRichtung);
+                    collision.gameObject.GetComponent<Rigidbody2D>().AddForce(RückstossRichtung * RückstossStärke, ForceMode2D.Impulse);
                 }
             }
             Destroy(gameObject);

@@ -88,6 +88,10 @@ public class Playercrontroller23 : MonoBehaviour
 
         // Mana starts full. Ausdauer keeps its inspector value.
         Mana = maxMana;
+        // The first regeneration ticks come one period after the start, so a scene loaded late does
+        // not catch up tick by tick.
+        nextActionTime = Time.time + periodOfManaReg;
+        nextActionTimeAusdauer = Time.time + periodOfAusdauerReg;
 
         UpdateView();
 

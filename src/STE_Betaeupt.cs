@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Stuns an enemy by setting Speed and Attackspeed to 0, or a player by setting speed to 0, and
-/// puts the saved values back when it ends.
+/// gives back the amounts it took when it ends.
 /// </summary>
 public class STE_Betaeupt : MonoBehaviour
 {
@@ -27,7 +27,7 @@ public class STE_Betaeupt : MonoBehaviour
             if (this.gameObject.GetComponent<StatsVonGameObject>() != null)
             {
                 // Saves the values before setting them to zero. A second stun on top of this one
-                // would save 0 and could put 0 back when it ends.
+                // saves 0 and so gives back nothing when it ends.
                 speed = (this.gameObject.GetComponent<StatsVonGameObject>().Speed);
                 attackspeed = (this.gameObject.GetComponent<StatsVonGameObject>().Attackspeed);
                 this.gameObject.GetComponent<StatsVonGameObject>().Speed = 0;
@@ -55,14 +55,14 @@ public class STE_Betaeupt : MonoBehaviour
             // that puts them back.
             if (this.gameObject.GetComponent<StatsVonGameObject>() != null)
             {
-                this.gameObject.GetComponent<StatsVonGameObject>().Speed = speed;
-                this.gameObject.GetComponent<StatsVonGameObject>().Attackspeed = attackspeed;
+                this.gameObject.GetComponent<StatsVonGameObject>().Speed += speed;
+                this.gameObject.GetComponent<StatsVonGameObject>().Attackspeed += attackspeed;
                 this.gameObject.GetComponent<StatsVonGameObject>().isBetaeupt = false;
 
             }
             else if (this.gameObject.GetComponent<Playercrontroller23>() != null)
             {
-                this.gameObject.GetComponent<Playercrontroller23>().speed = speed;
+                this.gameObject.GetComponent<Playercrontroller23>().speed += speed;
                 this.gameObject.GetComponent<Playercrontroller23>().isBetaeupt = false;
 
             }

@@ -25,8 +25,8 @@ public class STE_Festgehalten : MonoBehaviour
             // StatsVonGameObject.
             if (this.gameObject.GetComponent<StatsVonGameObject>() != null)
             {
-                // Saves the speed before zeroing it. A second hold on top would save 0 and put 0
-                // back at the end.
+                // Saves the speed before zeroing it. A second hold on top saves 0 and gives back
+                // nothing at the end.
                 speed = (this.gameObject.GetComponent<StatsVonGameObject>().Speed);
                 this.gameObject.GetComponent<StatsVonGameObject>().Speed = 0;
 
@@ -50,13 +50,13 @@ public class STE_Festgehalten : MonoBehaviour
             CancelInvoke("customUpdate");
             if (this.gameObject.GetComponent<StatsVonGameObject>() != null)
             {
-                this.gameObject.GetComponent<StatsVonGameObject>().Speed = speed;
+                this.gameObject.GetComponent<StatsVonGameObject>().Speed += speed;
 
             }
             else if (this.gameObject.GetComponent<Playercrontroller23>() != null)
             {
-                // Puts back the player speed saved in Start.
-                this.gameObject.GetComponent<Playercrontroller23>().speed = speed;
+                // Gives back the player speed taken in Start.
+                this.gameObject.GetComponent<Playercrontroller23>().speed += speed;
             }
             Destroy(this);
         }

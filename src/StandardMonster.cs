@@ -117,8 +117,9 @@ public class StandardMonster : MonoBehaviour
         // tiles block line of sight.
         int layerMask = 1 << LayerMask.NameToLayer("Player") | 1 << LayerMask.NameToLayer("Grid");
         RaycastHit2D hit = Physics2D.Raycast(spawnPoint.transform.position, spawnPoint.transform.forward, Mathf.Infinity, layerMask);
-        // Attacks only if the first thing hit belongs to the object tagged Spieler.
-        if (hit.transform.root.gameObject == GameObject.FindGameObjectWithTag("Spieler").gameObject)
+        // Attacks only if the first thing hit belongs to the object tagged Spieler; a ray that hits
+        // nothing does not attack.
+        if (hit.transform != null && hit.transform.root.gameObject == GameObject.FindGameObjectWithTag("Spieler").gameObject)
         {
             isAttacking = true;
             Angreifer = angreifer;
@@ -188,14 +189,14 @@ public class StandardMonster : MonoBehaviour
         RaycastHit2D hit = Physics2D.Raycast(spawnPoint.transform.position, spawnPoint.transform.forward, Mathf.Infinity, layerMask);
         Debug.DrawRay(spawnPoint.transform.position, spawnPoint.transform.forward, Color.green, 5);
         // On losing sight, one delayed stop is scheduled. The flags keep it from being rescheduled
-        // every frame.
-        if (hit.transform.root.gameObject != GameObject.FindGameObjectWithTag("Spieler").gameObject && hatDenGegnerWiederGesehen && !stopGegnerVerfolgungSchonAufgerufen)
+        // every frame. A ray that hits nothing has lost sight as well.
+        if ((hit.transform == null || hit.transform.root.gameObject != GameObject.FindGameObjectWithTag("Spieler").gameObject) && hatDenGegnerWiederGesehen && !stopGegnerVerfolgungSchonAufgerufen)
         {
             hatDenGegnerWiederGesehen = false;
             stopGegnerVerfolgungSchonAufgerufen = true;
             Invoke("stopGegnerVerfolgung", 3f);
         }
-        else if (hit.transform.root.gameObject == GameObject.FindGameObjectWithTag("Spieler").gameObject)
+        else if (hit.transform != null && hit.transform.root.gameObject == GameObject.FindGameObjectWithTag("Spieler").gameObject)
         {
             // Seeing the player again makes the pending stopGegnerVerfolgung do nothing.
             hatDenGegnerWiederGesehen = true;
@@ -259,7 +260,7 @@ public class StandardMonster : MonoBehaviour
         GetComponent<StatsVonGameObject>().AggressionReichweite = StartAggressionReichweitePoints + Level * AggressionReichweitePointsLevelMulti;
         GetComponent<StatsVonGameObject>().Speed = StartSpeedPoints + Level * SpeedPointsLevelMulti;
         GetComponent<StatsVonGameObject>().Attackspeed = StartAttackspeedPoints + Level * AttackspeedPointsLevelMulti;
-        GetComponent<StatsVonGameObject>().AggressionReichweite = StartAggressionReichweitePoints + Level * AggressionReichweitePointsLevelMulti;
+        GetComponent<StatsVonGameObject>().AttackZeitReichweite = StartAttackZeitReichweitePoints + Level * AttackZeitReichweitePointsLevelMulti;
 
         GetComponent<StatsVonGameObject>().periodOfHealthReg = StartperiodOfHealthRegPoints + Level * periodOfHealthRegPointsLevelMulti;
         GetComponent<StatsVonGameObject>().healthReg = StarthealthRegPoints + Level * healthRegPointsLevelMulti;

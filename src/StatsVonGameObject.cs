@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shared values read and written by the status effects: STE_Betaeupt and STE_Festgehalten set
-/// Speed to 0 for a while, then put back the value they saved.
+/// Speed to 0 for a while, then give back the amount they took.
 /// </summary>
 public class StatsVonGameObject : MonoBehaviour
 {

@@ -52,6 +52,8 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
+        /// <summary>The loaded scene; while it unloads, isLoaded is false.</summary>
+        public SceneManagement.Scene scene => new SceneManagement.Scene { buildIndex = Engine.loadedScene, isLoaded = !Engine.unloading };
 
         public GameObject(string name, params Type[] components)
         {

@@ -26,6 +26,7 @@ namespace UnityEngine
         internal static int frameCount;
         static int? pendingScene;
         internal static int loadedScene = -1;
+        internal static bool unloading;
         /// <summary>Counts the scenes loaded; the host compares it to see whether a command loaded one.</summary>
         public static int ScenesLoaded { get; private set; }
 
@@ -126,12 +127,14 @@ namespace UnityEngine
 
         static void SwitchScene(int index)
         {
+            unloading = true;
             for (int round = 0; round < 5; round++)
             {
                 var doomed = objects.Where(o => o.transform.parent == null && !o.dontDestroy).ToList();
                 if (doomed.Count == 0) break;
                 foreach (GameObject o in doomed) DestroyNow(o);
             }
+            unloading = false;
             pendingDestroy.RemoveAll(p => p.obj.destroyed);
             loadedScene = index;
             ScenesLoaded++;

@@ -71,13 +71,13 @@ public class AusloeserTests : HeldWelt
         falle.Schadensart = SchadensartenEnum.Stich;
         falle.ZeitWiederholperiode = 1;
         Sekunden(0.1f);
-        // 10 less the hero's 3 flat Stich resistance, and the first frame's regeneration of 1; the stay in
-        // the next step falls in the hero's 0.1 s grace.
-        Assert.Equal("(94/100)", held.GetComponent<HealthController>().HealthText.text);
+        // 10 less the hero's 3 flat Stich resistance; the stay in the next step falls in the hero's
+        // 0.1 s grace, and the first regeneration comes only 2 s after the start.
+        Assert.Equal("(93/100)", held.GetComponent<HealthController>().HealthText.text);
         Sekunden(0.8f);
-        Assert.Equal("(94/100)", held.GetComponent<HealthController>().HealthText.text);
+        Assert.Equal("(93/100)", held.GetComponent<HealthController>().HealthText.text);
         Sekunden(0.3f);
-        Assert.Equal("(87/100)", held.GetComponent<HealthController>().HealthText.text);
+        Assert.Equal("(86/100)", held.GetComponent<HealthController>().HealthText.text);
         Assert.Contains("7 Schaden", GameObject.FindGameObjectWithTag("SpielLog").GetComponent<Text>().text);
     }
 

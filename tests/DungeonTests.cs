@@ -90,7 +90,7 @@ public class DungeonTests : DungeonWelt
 
         Steuerung.Mana = 50;
         Steuerung.Ausdauer = 50;
-        Sekunden(1.1f);
+        Sekunden(1);
         Assert.Equal(60, Steuerung.Mana);
         Assert.Equal(51, Steuerung.Ausdauer);
         Assert.Equal("(60/100)", Host.Find("ManaText").GetComponent<Text>().text);

@@ -69,23 +69,43 @@ public class KampfTests : DungeonWelt
         Gesundheit.AddPlayerResistenz(new Resistenz { Typ = SchadensartenEnum.Gift, Betrag = 4, Dauer = 2 });
         Gesundheit.AddPlayerResistenz(new Resistenz { Typ = SchadensartenEnum.Gift, Betrag = 50, inProzent = true });
         Gesundheit.ApplyDamage(10, SchadensartenEnum.Gift);
-        Assert.Equal("(96/100)", Gesundheit.HealthText.text);
-        Assert.Equal(0.96f, Gesundheit.healthGui.fillAmount, 3);
-        Assert.Contains("Der Spieler hat 4 Schaden bekommen vom Schadentyp Gift", Host.Find("SpielLog").GetComponent<Text>().text);
+        Assert.Equal("(97/100)", Gesundheit.HealthText.text);
+        Assert.Equal(0.97f, Gesundheit.healthGui.fillAmount, 3);
+        Assert.Contains("Der Spieler hat 3 Schaden bekommen vom Schadentyp Gift", Host.Find("SpielLog").GetComponent<Text>().text);
         Assert.Equal(Color.red, Spieler.GetComponent<SpriteRenderer>().color);
         Sekunden(0.5f);
         Assert.Equal(Color.white, Spieler.GetComponent<SpriteRenderer>().color);
         Sekunden(2);
-        Assert.Equal("(98/100)", Gesundheit.HealthText.text);
+        Assert.Equal("(99/100)", Gesundheit.HealthText.text);
         Gesundheit.ApplyDamage(10, SchadensartenEnum.Gift);
-        Assert.Equal("(88/100)", Gesundheit.HealthText.text);
+        Assert.Equal("(94/100)", Gesundheit.HealthText.text);
     }
 
     [Fact]
-    public void AtZeroHealthTheHeroDiesAndTheDungeonMenuOpens()
+    public void AHitOnAGroundedHeroPushesHimAwayFromTheHit()
     {
+        Spieler.transform.position += new Vector3(0, -1, 0);
+        Sekunden(0.1f);
+        Assert.True(Steuerung.isGrounded);
+        GameObject g = Geschoss(Puppe(new Vector3(-2, 0, 0)), 5);
+        g.GetComponent<NahkampfGeschossSkeleton1>().istRückstossAktiviert = true;
+        Engine.RunFrame();
+        Assert.Equal(new Vector2(6, 0), Spieler.GetComponent<Rigidbody2D>().velocity);
+    }
+
+    [Fact]
+    public void HealthCarriesOverToTheNextDungeonAndAtZeroTheHeroDiesAndTheDungeonMenuOpens()
+    {
+        Gesundheit.ApplyDamage(30, SchadensartenEnum.Blut);
+        Spieler.transform.position = Engine.Objects.First(o => o.GetComponent<DungeonExitScript>() != null).transform.position;
+        Sekunden(0.1f);
+        Klick("Betreten");
+        Assert.Equal("(70/100)", Gesundheit.HealthText.text);
+
         Gesundheit.ApplyDamage(1000, SchadensartenEnum.Blut);
         Engine.RunFrame();
         Assert.Equal(3, Application.loadedLevel);
+        Klick("Betreten");
+        Assert.Equal("(100/100)", Gesundheit.HealthText.text);
     }
 }

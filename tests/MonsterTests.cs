@@ -16,6 +16,7 @@ public class MonsterTests : DungeonWelt
     {
         GameObject m = Monster(new Vector3(2, 2, 0));
         Engine.RunFrame();
+        Assert.Equal(0.2f, m.GetComponent<StatsVonGameObject>().AttackZeitReichweite);
         float abstand = Vector3.Distance(m.transform.position, Spieler.transform.position);
         Sekunden(0.1f);
         Animator anim = m.GetComponent<Animator>();
@@ -56,6 +57,24 @@ public class MonsterTests : DungeonWelt
     }
 
     [Fact]
+    public void AMonsterWhoseRayHitsNothingGoesOnToTheLastSeenPointAndGivesUp()
+    {
+        GameObject m = Monster(new Vector3(2.5f, 2.5f, 0));
+        Engine.RunFrame();
+        m.GetComponent<StatsVonGameObject>().Speed = 0.3f;
+        Sekunden(0.2f);
+        Generator.wall.gameObject.SetActive(false);
+        Spieler.layer = 0;
+        Vector3 p1 = m.transform.position;
+        Sekunden(1);
+        Assert.NotEqual(p1, m.transform.position);
+        Sekunden(2.5f);
+        Vector3 p2 = m.transform.position;
+        Sekunden(1);
+        Assert.Equal(p2, m.transform.position);
+    }
+
+    [Fact]
     public void MonsterDamageLessResistancesFlashesRedShowsOnItsBarRegeneratesAndTimedResistancesEnd()
     {
         GameObject m = Puppe(new Vector3(2.5f, 0.5f, 0), 100);
@@ -69,13 +88,13 @@ public class MonsterTests : DungeonWelt
         Assert.Equal(Color.white, m.GetComponent<SpriteRenderer>().color);
         health.AddMonsterResistenz(new Resistenz { Typ = SchadensartenEnum.Frost, Betrag = 4 }, 2);
         health.ApplyDamage(10, SchadensartenEnum.Frost);
-        Assert.Equal(88, stats.Health);
+        Assert.Equal(89, stats.Health);
         Sekunden(2.1f);
         health.ApplyDamage(10, SchadensartenEnum.Frost);
-        Assert.Equal(78, stats.Health);
+        Assert.Equal(84, stats.Health);
         stats.healthReg = 3;
         Sekunden(4.1f);
-        Assert.InRange(stats.Health, 81, 84);
+        Assert.InRange(stats.Health, 87, 90);
         Assert.Equal(stats.Health / 100, health.healthGuiMonster.transform.localScale.x, 3);
     }
 

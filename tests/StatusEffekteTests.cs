@@ -59,6 +59,24 @@ public class StatusEffekteTests : Welt
     }
 
     [Fact]
+    public void OverlappingStunsAndRootsLeaveTheSpeedTheyFound()
+    {
+        GameObject m = Monster();
+        var stats = m.GetComponent<StatsVonGameObject>();
+        stats.Speed = 5;
+        stats.Attackspeed = 0.5f;
+        m.AddComponent<STE_Betaeupt>().Init(2);
+        Sekunden(0.5f);
+        m.AddComponent<STE_Betaeupt>().Init(3);
+        m.AddComponent<STE_Festgehalten>().Init(4);
+        Sekunden(0.1f);
+        Assert.Equal(0, stats.Speed);
+        Sekunden(4);
+        Assert.Equal(5, stats.Speed);
+        Assert.Equal(0.5f, stats.Attackspeed);
+    }
+
+    [Fact]
     public void ConfusionWandersWhileItLastsAndIsUndoneAtItsEnd()
     {
         GameObject m = Monster();
