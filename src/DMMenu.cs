@@ -57,14 +57,17 @@ public class DMMenu : MonoBehaviour
 
         PlayerStatsInventorySystem pistt = new PlayerStatsInventorySystem();
         // Reads temp/test.txt and writes it to playerStats/<Name>.txt, the file DMGenManagerScript
-        // loads.
+        // loads. Without a dungeon run to keep, the saved stats stay as they are.
         PlayerStatsInventorySystem pis = DataSaver.loadData<PlayerStatsInventorySystem>("test", "temp");
 
 
         PlayerInfo pi = new PlayerInfo();
         pi = DataSaver.loadData<PlayerInfo>(currentGamesession, "data");
 
-        DataSaver.saveData(pis, pi.Name, "playerStats");
+        if (pis != null)
+        {
+            DataSaver.saveData(pis, pi.Name, "playerStats");
+        }
     }
 
     //Dungeon Entry Eklice

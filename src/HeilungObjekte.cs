@@ -77,7 +77,7 @@ public class HeilungObjekte : MonoBehaviour
 
 
     Playercrontroller23 playercrontroller;
-    bool ItemAusgerüsted = false;
+    public bool ItemAusgerüsted = false;
     // Start is called before the first frame update
     void Start()
     {

@@ -242,16 +242,20 @@ using Debug = UnityEngine.Debug;
             }
         }
 
-        // Reverses RüstungAnlegen under the same durability check, so a broken item's bonuses are
-        // not subtracted twice. The player sprite object passed in is destroyed in every case.
+        // Reverses RüstungAnlegen for an item whose bonuses were applied. Max health and mana are
+        // left alone once the item broke, since HaltbarkeitVerringern took them then. The player
+        // sprite object passed in is destroyed in every case.
         void RüstungAblegen(GameObject Rüstungsteil)
         {
-            if (itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().Haltbarkeit > 0)
+            if (itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().ItemAusgerüsted)
             {
-                healthController.addMaxHealth(
-                    -itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().zusätzlicheHealth);
-                playercrontroller.addmaxMana(-itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>()
-                    .zusätzlicheMana);
+                if (itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().Haltbarkeit > 0)
+                {
+                    healthController.addMaxHealth(
+                        -itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().zusätzlicheHealth);
+                    playercrontroller.addmaxMana(-itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>()
+                        .zusätzlicheMana);
+                }
                 playercrontroller.addMaxAusdauer(
                     -itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().zusätzlicheAusdauer);
                 for (int i = 0;
@@ -534,23 +538,23 @@ using Debug = UnityEngine.Debug;
                     // player. Index 35 is outside this range.
                     if (tempIntalt > 15 && tempIntalt < 35 && tempIntalt != 25)
                     {
-                        RüstungAblegen(ArmorInventoryPrefabs[y]);
-                        ArmorInventoryPrefabs[y] = null;
+                        RüstungAblegen(ArmorInventoryPrefabs[tempIntalt]);
+                        ArmorInventoryPrefabs[tempIntalt] = null;
                         Destroy(Stiefel);
                     }
 
 
                     // Entering an equipment index spawns the item's BildFürSpieler as a child of
-                    // the player at the player's position. The spawned object is stored under y so
-                    // it can be found and destroyed when the item leaves. After that, the item's
-                    // bonuses and spells are applied.
+                    // the player at the player's position. The spawned object is stored under the
+                    // item's index so it can be found and destroyed when the item leaves. After
+                    // that, the item's bonuses and spells are applied.
                     if (tempIntneu > 15 && tempIntneu < 35 && tempIntneu != 25)
                     {
                         Debug.Log("Der Slot ist ein ArmorSlot");
                         Stiefel = itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().BildFürSpieler;
                         Stiefel = Instantiate(Stiefel, Player2.transform.position, Quaternion.identity);
                         Stiefel.transform.SetParent(Player2.transform);
-                        ArmorInventoryPrefabs[y] = Stiefel;
+                        ArmorInventoryPrefabs[tempIntneu] = Stiefel;
                         RüstungAnlegen();
                     }
                 }
@@ -560,8 +564,8 @@ using Debug = UnityEngine.Debug;
                 
         /// <summary>
         /// Every occupied equipment index from 16 to 34 loses the same amount, except the weapon at
-        /// 25. As soon as an item's durability is 0 or less, its max health and max mana bonus is
-        /// subtracted.
+        /// 25. When an item's durability falls to 0 or less, its max health and max mana bonus is
+        /// subtracted, once.
         /// </summary>
         public void HaltbarkeitVerringern(float damage)
         {
@@ -572,7 +576,7 @@ using Debug = UnityEngine.Debug;
                     Debug.Log("Haltbarkeit wurde abgezogen");
                     itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit -= damage;
                     print(itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit);
-                    if (itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit <= 0)
+                    if (itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit <= 0 && itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit + damage > 0)
                     {
                         healthController.addMaxHealth(
                             -itemsinInventory[i].GetComponent<HeilungObjekte>().zusätzlicheHealth);
@@ -585,8 +589,8 @@ using Debug = UnityEngine.Debug;
 
 
         /// <summary>
-        /// Adds durability to one index. While the result is above 0, the item's max health and max
-        /// mana bonus is added. The weapon index 25 is excluded.
+        /// Adds durability to one index. When a broken item comes back above 0, the item's max health
+        /// and max mana bonus is added again. The weapon index 25 is excluded.
         /// </summary>
         public void HaltbarkeitVergrössern(float reperatur, int i)
         {
@@ -596,7 +600,7 @@ using Debug = UnityEngine.Debug;
                 Debug.Log("Haltbarkeit wurde abgezogen");
                 itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit += reperatur;
                 print(itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit);
-                if (itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit > 0)
+                if (itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit > 0 && itemsinInventory[i].GetComponent<HeilungObjekte>().Haltbarkeit - reperatur <= 0)
                 {
                     healthController.addMaxHealth(itemsinInventory[i].GetComponent<HeilungObjekte>().zusätzlicheHealth);
                     playercrontroller.addmaxMana(itemsinInventory[i].GetComponent<HeilungObjekte>().zusätzlicheMana);
@@ -828,8 +832,9 @@ using Debug = UnityEngine.Debug;
         /// <summary>
         /// Removes anzahl spells starting at startPosition. The cooldowns of those indices are
         /// copied into new lists and handed back to the weapon or item, so a cooldown still running
-        /// survives taking the item off. The indices are then reset to ready, with a maximum of 1
-        /// so the fill stays defined.
+        /// survives taking the item off. The spells behind them move up with their cooldowns,
+        /// levels, icons and the start positions of the worn items and weapon, and the freed
+        /// indices at the end are reset to ready, with a maximum of 1 so the fill stays defined.
         /// </summary>
         public void RemoveSpells(int startPosition, int anzahl, WaffenStats waffenSt, HeilungObjekte ItemSt)
         {
@@ -846,6 +851,27 @@ using Debug = UnityEngine.Debug;
                  SpellAblinkzeitMaxTempList.Add(SpellsAblinkzeit_Max[startPosition]);
                 SpellsAblinkzeit[startPosition] = 0;
                 SpellsAblinkzeit_Max[startPosition] = 1;
+            }
+            for (int i = endwert; i < VerfuegbareSpells.Count; i++)
+            {
+                SpellsAblinkzeit[i] = SpellsAblinkzeit[i + anzahl];
+                SpellsAblinkzeit_Max[i] = SpellsAblinkzeit_Max[i + anzahl];
+                SpellsLevelList[i] = SpellsLevelList[i + anzahl];
+                SpellSlotsUI[i].GetComponent<Image>().sprite = SpellSlotsUI[i + anzahl].GetComponent<Image>().sprite;
+                SpellsAblinkzeit[i + anzahl] = 0;
+                SpellsAblinkzeit_Max[i + anzahl] = 1;
+                SpellSlotsUI[i + anzahl].GetComponent<Image>().sprite = SpellSlotsUIBackground;
+            }
+            for (int i = 16; i < itemsinInventory.Count; i++)
+            {
+                if (itemsinInventory[i] != null && itemsinInventory[i].GetComponent<HeilungObjekte>().startPositionInSpellListVomInventorySystem > endwert)
+                {
+                    itemsinInventory[i].GetComponent<HeilungObjekte>().startPositionInSpellListVomInventorySystem -= anzahl;
+                }
+                if (itemsinInventory[i] != null && itemsinInventory[i].GetComponent<WaffenStats>() != null && itemsinInventory[i].GetComponent<WaffenStats>().startPositionInSpellListVomInventorySystem > endwert)
+                {
+                    itemsinInventory[i].GetComponent<WaffenStats>().startPositionInSpellListVomInventorySystem -= anzahl;
+                }
             }
             if (waffenSt!= null)
             {
@@ -867,14 +893,14 @@ using Debug = UnityEngine.Debug;
             Mana = GameObject.FindGameObjectWithTag("Spieler").GetComponent<Playercrontroller23>().Mana;
         }
         /// <summary>
-        /// doSpellSelected passes SelectedSpell + 1, and doSpell passes num - 1. Both refresh the
+        /// doSpellSelected passes SelectedSpell, and doSpell passes num - 1. Both refresh the
         /// player's facing and mana first, because the spells use them.
         /// </summary>
         public void doSpellSelected()
         {
 
             UpdateStatsvomSpieler();
-            WelcherSpell(SelectedSpell+1);
+            WelcherSpell(SelectedSpell);
         }
         public void doSpell(int num)
         {
@@ -882,11 +908,15 @@ using Debug = UnityEngine.Debug;
             WelcherSpell(num -1);
         }
         /// <summary>
-        /// SpellSlot is an index into the spell lists. The name stays empty while the spell is on
-        /// cooldown, so none of the branches below fire.
+        /// SpellSlot is an index into the spell lists. A slot that holds no spell does nothing. The
+        /// name stays empty while the spell is on cooldown, so none of the branches below fire.
         /// </summary>
         private void WelcherSpell(int SpellSlot)
         {
+            if (SpellSlot >= VerfuegbareSpells.Count)
+            {
+                return;
+            }
             anim = GameObject.FindGameObjectWithTag("Spieler").GetComponent<Playercrontroller23>().anim;
 
 
@@ -958,7 +988,7 @@ using Debug = UnityEngine.Debug;
             }
 
             // The canvas reports the cooldown of the spell just cast. That is added to
-            // PlusAblinkzeit, which was left at -1 by the previous call. The cooldown and its
+            // PlusAblinkzeit, which was left at 0 by the previous call. The cooldown and its
             // maximum are set only if the spell was ready, so a blocked attempt does not extend a
             // running cooldown.
             PlusAblinkzeit +=GameObject.FindGameObjectWithTag("canvas").GetComponent<Spellsprefabslist>().getPlusAblinkzeit();
@@ -968,12 +998,12 @@ using Debug = UnityEngine.Debug;
                 SpellsAblinkzeit_Max[SpellSlot] = PlusAblinkzeit;
             }
             // Resets the accumulator for the next cast.
-            PlusAblinkzeit = -1f;
+            PlusAblinkzeit = 0f;
         }
         /// <summary>
         /// Steps the selection by +1 or -1 and wraps around the spell slots. For example, with 6
         /// slots, stepping +1 from 5 goes to 0 and stepping -1 from 0 goes to 5. The highlight is
-        /// drawn at SelectedSpell + 1.
+        /// drawn at SelectedSpell.
         /// </summary>
         public void changeSelectedSpell(int i)
         {
@@ -991,7 +1021,7 @@ using Debug = UnityEngine.Debug;
                     SelectedSpell = GameObject.FindGameObjectWithTag("canvas").GetComponent<InventorySystem>().SpellSlotsUI.Count - 1;
                 }
             }
-            GameObject.FindGameObjectWithTag("canvas").GetComponent<InventorySystem>().displaySpellIconUISelected(SelectedSpell+1);
+            GameObject.FindGameObjectWithTag("canvas").GetComponent<InventorySystem>().displaySpellIconUISelected(SelectedSpell);
         }
         /// <summary>
         /// Rebuilds the inventory from a save. Each saved index is placed straight into the same
@@ -1227,7 +1257,8 @@ using Debug = UnityEngine.Debug;
 
                         skip:
 
-                        itemsinInventory[tempIntneu] = temp;
+                        itemsinInventory[tempIntneu] = Instantiate(temp);
+                        itemsinInventory[tempIntneu].SetActive(false);
                         // Every spell gets a ready cooldown (0) and a maximum of 1, matching the
                         // index layout that AddSpells expects.
                         for (int j = 0; j < itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().ItemSpells.Count; j++)

@@ -17,7 +17,8 @@ public class LadenMenuScript : MonoBehaviour
     void Start()
     {
         DirectoryInfo directory = new DirectoryInfo(Path.Combine(Application.persistentDataPath, "data"));
-        FileInfo[] fileNames = directory.GetFiles("*.*");
+        // Before the first save there is no data folder, and so no rows.
+        FileInfo[] fileNames = directory.Exists ? directory.GetFiles("*.*") : new FileInfo[0];
 
         foreach (var item in fileNames)
         {

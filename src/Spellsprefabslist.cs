@@ -262,9 +262,9 @@ public class Spellsprefabslist : MonoBehaviour
             PlusAblinkzeit = 0f;
             Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             position.z = transform.position.z;
-            // The world position of the mouse is written straight into the velocity, so the push
-            // depends on where the cursor sits relative to the world origin.
-            GameObject.FindGameObjectWithTag("Spieler").GetComponent<Rigidbody2D>().velocity = position;
+            // The way from the player to the mouse becomes the velocity, so the push goes toward the
+            // cursor and grows with its distance from the player.
+            GameObject.FindGameObjectWithTag("Spieler").GetComponent<Rigidbody2D>().velocity = position - GameObject.FindGameObjectWithTag("Spieler").transform.position;
             GameObject.FindGameObjectWithTag("Spieler").GetComponent<Playercrontroller23>().Mana -=
               manacosts;
         }

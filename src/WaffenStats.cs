@@ -34,7 +34,7 @@ public class WaffenStats : MonoBehaviour
 	/// WaffenSpells by index.
 	/// </summary>
 	public List<float> WaffenSpellLevel = new List<float>();
-	private int startPositionInSpellListVomInventorySystem = -1;
+	public int startPositionInSpellListVomInventorySystem = -1;
 	public List<float> WaffenSpellAblinkzeit = new List<float>();
 	public List<float> WaffenSpellAblinkzeit_Max = new List<float>();
 	public int SelectedSpell = 0;

@@ -9,6 +9,8 @@ public class magic_Rune : MonoBehaviour
 
     public float Damage;
     public SchadensartenEnum schadensart;
+    // Set by the first hit, since the rune is removed only at the end of the frame.
+    private bool ausgeloest;
     // Start is called before the first frame update
     void Start()
     {
@@ -17,8 +19,9 @@ public class magic_Rune : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == "Monster")
+        if (collision.gameObject.tag == "Monster" && !ausgeloest)
         {
+            ausgeloest = true;
             collision.gameObject.GetComponent<EnemyHealth>().ApplyDamage(Damage, schadensart);
             Destroy(this.gameObject);
         }

@@ -158,6 +158,7 @@ public class DungeonTests : DungeonWelt
         Assert.Equal("7", Host.Find("GoldText").GetComponent<Text>().text);
         Assert.Equal("Schwert", Name(Inventar.itemsinInventory[25]));
         Assert.Equal("Zauberhelm", Name(Inventar.itemsinInventory[17]));
+        Assert.DoesNotContain(Generator.ItemChanceDungeonToSpawn, c => c.ItemChancePrefab == Inventar.itemsinInventory[17]);
         Assert.Equal("Heiltrank", Name(Inventar.itemsinInventory[1]));
         Assert.Equal("Schwert", Name(Steuerung.Weapon));
         Assert.Equal(new[] { Spells.Heilung, Spells.Fireball, Spells.IceSpike, Spells.IceSpikeBurst3, Spells.magicArrowsMagenta1 }, Inventar.VerfuegbareSpells);

@@ -72,15 +72,29 @@ public class InventarTests : DungeonWelt
         Assert.Equal("IconHeilung", Host.Find("SpellSlot1").GetComponent<Image>().sprite.name);
         Assert.Contains(Spieler.transform.Cast<Transform>(), t => t.name == "ZauberhelmBild(Clone)");
 
+        Ziehe(1, 26);
+        Steuerung.Mana = 100;
+        Host.Key(KeyCode.Alpha2, 0);
         Ziehe(18, 5);
         Assert.Equal("Zauberhelm", Name(Inventar.itemsinInventory[4]));
         Assert.Equal(105, Gesundheit.maxHealth, 3);
         Assert.Equal(100, Steuerung.maxMana, 3);
         Assert.DoesNotContain(Gesundheit.SpielerResistenzenList, r => r.Typ == SchadensartenEnum.Hieb);
+        Assert.Equal(new[] { Spells.Fireball, Spells.IceSpike, Spells.IceSpikeBurst3, Spells.magicArrowsMagenta1 }, Inventar.VerfuegbareSpells);
+        Assert.Equal(new[] { "IconFireball", "SpellSlotLeer" }, new[] { 1, 5 }.Select(i => Host.Find("SpellSlot" + i).GetComponent<Image>().sprite.name));
+        Assert.Equal((3f, 0f), (Inventar.SpellsAblinkzeit[0], Inventar.SpellsAblinkzeit[1]));
+        Ziehe(26, 1);
         Assert.Empty(Inventar.VerfuegbareSpells);
         Assert.Equal("SpellSlotLeer", Host.Find("SpellSlot1").GetComponent<Image>().sprite.name);
         Engine.RunFrame();
         Assert.DoesNotContain(Spieler.transform.Cast<Transform>(), t => t.name == "ZauberhelmBild(Clone)");
+
+        Inventar.AddItem(Gegenstand(4, new Vector3(0, -30, 0)));
+        Ziehe(3, 31);
+        Ziehe(31, 33);
+        Ziehe(33, 3);
+        Engine.RunFrame();
+        Assert.DoesNotContain(Spieler.transform.Cast<Transform>(), t => t.name == "RunenhandschuhBild(Clone)");
     }
 
     [Fact]
@@ -96,13 +110,26 @@ public class InventarTests : DungeonWelt
         Gesundheit.ApplyDamage(25, SchadensartenEnum.Blut);
         Assert.Equal(-5, helm.Haltbarkeit);
         Assert.Equal(105, Gesundheit.maxHealth, 3);
-        Inventar.HaltbarkeitVergrössern(10, 17);
+        Sekunden(0.2f);
+        Gesundheit.ApplyDamage(5, SchadensartenEnum.Blut);
+        Assert.Equal(105, Gesundheit.maxHealth, 3);
+        Inventar.HaltbarkeitVergrössern(15, 17);
         Assert.Equal(5, helm.Haltbarkeit);
+        Assert.Equal(126, Gesundheit.maxHealth, 3);
+        Inventar.HaltbarkeitVergrössern(10, 17);
         Assert.Equal(126, Gesundheit.maxHealth, 3);
 
         float haltbarkeit = schwert.Haltbarkeit;
         Host.Key(KeyCode.J, 0);
         Sekunden(0.2f);
         Assert.Equal(haltbarkeit - 2, schwert.Haltbarkeit);
+
+        Gesundheit.ApplyDamage(20, SchadensartenEnum.Blut);
+        Host.Key(KeyCode.Escape, 0);
+        Ziehe(18, 5);
+        Assert.Equal(105, Gesundheit.maxHealth, 3);
+        Assert.Equal(100, Steuerung.maxAusdauer, 3);
+        Assert.DoesNotContain(Gesundheit.SpielerResistenzenList, r => r.Typ == SchadensartenEnum.Hieb);
+        Assert.DoesNotContain(Spells.Heilung, Inventar.VerfuegbareSpells);
     }
 }

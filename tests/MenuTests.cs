@@ -14,11 +14,10 @@ public class MenuTests : SpielWelt
         Assert.Equal(2, Application.loadedLevel);
         Engine.LoadScene(0);
         Engine.RunFrame();
-        Directory.CreateDirectory(Path.Combine(Daten, "data"));
         Klick("Laden");
         Assert.Equal(1, Application.loadedLevel);
-        Engine.LoadScene(0);
-        Engine.RunFrame();
+        Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("GameSessionRow"));
+        Klick("Zurueck");
         Klick("Beenden");
         Assert.True(Engine.QuitRequested);
     }
@@ -85,9 +84,12 @@ public class MenuTests : SpielWelt
         Klick("Minus");
         Assert.Equal("2", Text("DMCurrentDungeonLevelText"));
 
-        DataSaver.saveData(new PlayerStatsInventorySystem { GoldCoins = 5 }, "test", "temp");
+        DataSaver.saveData(new PlayerStatsInventorySystem { GoldCoins = 5 }, "Thorin", "playerStats");
         Klick("Speichern");
         Assert.Equal(5, DataSaver.loadData<PlayerStatsInventorySystem>("Thorin", "playerStats").GoldCoins);
+        DataSaver.saveData(new PlayerStatsInventorySystem { GoldCoins = 6 }, "test", "temp");
+        Klick("Speichern");
+        Assert.Equal(6, DataSaver.loadData<PlayerStatsInventorySystem>("Thorin", "playerStats").GoldCoins);
 
         Engine.Reset();
         Engine.PersistentDataPath = Daten;

@@ -37,6 +37,12 @@ public class ZauberTests : DungeonWelt
         Assert.Equal(baelle, Engine.Objects.Count(o => o.name == "Fireball(Clone)"));
         Sekunden(2.1f);
         Assert.Equal(0, Fuellung(1));
+        Host.Key(KeyCode.Alpha1, 0);
+        Assert.Equal(3, Inventar.SpellsAblinkzeit_Max[0]);
+        Sekunden(3.1f);
+        mana = Steuerung.Mana;
+        Inventar.doSpell(10);
+        Assert.Equal(mana, Steuerung.Mana);
 
         Steuerung.Mana = 5;
         Host.Key(KeyCode.Alpha1, 0);
@@ -49,17 +55,21 @@ public class ZauberTests : DungeonWelt
     {
         Host.Run("scroll 1");
         Assert.Equal(1, Inventar.SelectedSpell);
-        Assert.Equal("SpellSlotAusgewaehlt", Host.Find("SpellRahmen3").GetComponent<Image>().sprite.name);
+        Assert.Equal("SpellSlotAusgewaehlt", Host.Find("SpellRahmen2").GetComponent<Image>().sprite.name);
         Assert.Equal("SpellSlotRahmen", Host.Find("SpellRahmen1").GetComponent<Image>().sprite.name);
+        Steuerung.Mana = 100;
+        Host.Key(KeyCode.Mouse2, 0);
+        Assert.Equal(90, Steuerung.Mana);
+        Assert.Equal(3, Inventar.SpellsAblinkzeit_Max[1]);
         Host.Run("scroll -1");
         Host.Run("scroll -1");
         Assert.Equal(9, Inventar.SelectedSpell);
+        Assert.Equal("SpellSlotAusgewaehlt", Host.Find("SpellRahmen10").GetComponent<Image>().sprite.name);
         Host.Run("scroll 1");
-        Host.Run("scroll 1");
-        Steuerung.Mana = 100;
+        Assert.Equal("SpellSlotAusgewaehlt", Host.Find("SpellRahmen1").GetComponent<Image>().sprite.name);
         Host.Key(KeyCode.Mouse2, 0);
-        Assert.Equal(70, Steuerung.Mana);
-        Assert.Equal(5, Inventar.SpellsAblinkzeit_Max[2]);
+        Assert.Equal(80, Steuerung.Mana);
+        Assert.Equal(3, Inventar.SpellsAblinkzeit_Max[0]);
     }
 }
 
@@ -163,7 +173,7 @@ public class ZauberWirkungTests : DungeonWelt
         Vector3 ziel = Spieler.transform.position + new Vector3(3, 2, 0);
         Wirke(Spells.flash, ziel);
         Assert.Equal(80, Steuerung.Mana);
-        Assert.Equal((Vector2)ziel, Spieler.GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal(new Vector2(3, 2), Spieler.GetComponent<Rigidbody2D>().velocity);
     }
 
     static Spellsprefabslist Spellsliste => GameObject.FindGameObjectWithTag("canvas").GetComponent<Spellsprefabslist>();
