@@ -51,8 +51,8 @@ public class TestScript : MonoBehaviour
         Spieler = GameObject.FindGameObjectWithTag("Spieler");
 
         // The arrays are twice the level size and makeTilesRect offsets cells by half the size.
-        // With Width 10, only cell x from -5 to 14 can be written; a room outside that range
-        // throws when it is painted.
+        // With Width 10, only cell x from -5 to 14 can be written; a room reaching outside that
+        // range is not placed.
         terrainMap = new int[Width * 2, Height * 2];
         tempArray = new int[Width * 2, Height * 2];
         // Passing false keeps terrainMap, which makeTilesRect writes into during generation.
@@ -176,6 +176,14 @@ public class TestScript : MonoBehaviour
         Vector3 TestPositionInWorld = ground.CellToWorld(TestPositionOnTileMap);
 
         Vector2Int roomSize = makeRoomRect(theRoomPosition, true);
+        // A start room that would cover the tile at the level center or leave the map is rolled
+        // again.
+        while (roomSize.x == 0)
+        {
+            theRoomPosition = new Vector2Int(Random.Range(0, 0), Random.Range(0, Height));
+            TestPositionInWorld = ground.CellToWorld(new Vector3Int(theRoomPosition.x + 1, theRoomPosition.y + 1, 0));
+            roomSize = makeRoomRect(theRoomPosition, true);
+        }
 
 
         //Hier wird der erste Raum und dessen Ausgang angepasst.(Roomsize sind Größe vom letztem raum und getRandomRoomAusgang ist der Ausgang vom letzten Raum)
@@ -339,7 +347,8 @@ public class TestScript : MonoBehaviour
                 }
 
                 //Hier wird der Ausgang so gesetzt, dass auch wieder als gegeben ist wo der Ausgang raus kommt und reinkommt.
-                roomAusgang = getRandomRoomAusgang(roomSize);
+                // After a failed attempt the next exit is rolled on the last room that was placed.
+                roomAusgang = getRandomRoomAusgang(letzterRoomsize);
 
             }
             while (failsCount >= 1 && failsCount <= 4);
@@ -408,12 +417,13 @@ public class TestScript : MonoBehaviour
         int randomExitsRaum = Random.Range(0, sizeX - 1);
 
         bool istNochGroundVonDavor = false;
-        // Setting x and y to 1000 ends both loops at the first cell that already holds ground.
+        // Setting x and y to 1000 ends both loops at the first cell that already holds ground or
+        // lies outside terrainMap.
         for (int x = 0; x < sizeX; x++)
         {
             for (int y = 0; y < sizeY; y++)
             {
-                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null)
+                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null || istAusserhalbDerMap(x + startPosition.x, y + startPosition.y))
                 {
                     istNochGroundVonDavor = true;
                     y = x = 1000;
@@ -466,7 +476,7 @@ public class TestScript : MonoBehaviour
 
     /// <summary>
     /// Same as makeRoomRect, but with a size given by the caller. Returns (w,h) on success and
-    /// (0,0) if any cell in the w×h area already holds ground.
+    /// (0,0) if any cell in the w×h area already holds ground or lies outside terrainMap.
     /// </summary>
     Vector2Int makeRoomRectWithSize(Vector2Int startPosition, int w, int h)
     {
@@ -475,7 +485,7 @@ public class TestScript : MonoBehaviour
         {
             for (int y = 0; y < h; y++)
             {
-                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null)
+                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null || istAusserhalbDerMap(x + startPosition.x, y + startPosition.y))
                 {
                     istNochGroundVonDavor = true;
                     y = x = 1000;
@@ -512,6 +522,15 @@ public class TestScript : MonoBehaviour
     }
 
     /// <summary>
+    /// True for a cell that terrainMap cannot hold, since makeTilesRect offsets cells by half the
+    /// level size.
+    /// </summary>
+    bool istAusserhalbDerMap(int x, int y)
+    {
+        return x + Width / 2 < 0 || x + Width / 2 >= Width * 2 || y + Height / 2 < 0 || y + Height / 2 >= Height * 2;
+    }
+
+    /// <summary>
     /// Paints a rectangle in one SetTiles call and marks each cell with 1 in terrainMap. tileA and
     /// tileB are not used; every tile is rolled from the theme.
     /// </summary>
@@ -536,15 +555,15 @@ public class TestScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Scans cells from -Width to Width-1 and from -Height to Height-1. Ground outside this range
-    /// gets no walls.
+    /// Scans the cells of terrainMap, from -Width/2 to 2*Width-Width/2-1 and likewise for Height,
+    /// and the ring around them, so every room gets its walls.
     /// </summary>
     void makeWall()
     {
         List<Vector3Int> vectorlist25 = new List<Vector3Int>();
-        for (int x = -Width; x < Width; x++)
+        for (int x = -Width / 2 - 1; x <= Width * 2 - Width / 2; x++)
         {
-            for (int y = -Height; y < Height; y++)
+            for (int y = -Height / 2 - 1; y <= Height * 2 - Height / 2; y++)
             {
 
                 if (ground.GetTile(new Vector3Int(x, y, 0)) == null)//wenn der bodentile leer ist eine wand darauf setzen.

@@ -8,24 +8,31 @@ public class DungeonTests : DungeonWelt
 {
     static Vector3Int Zelle(Vector3 p) => new Vector3Int((int)System.Math.Floor(p.x), (int)System.Math.Floor(p.y), 0);
 
-    [Fact]
-    public void TheDungeonIsAChainOfWalledRoomsWithAnExitMonstersItemsAndTheHeroInTheFirstRoom()
+    static bool Boden(Vector3 p) => Generator.ground.GetTile(Zelle(p)) != null && Generator.wall.GetTile(Zelle(p)) == null;
+
+    /// <summary>Every open cell has ground all round, one exit stands on ground, and the hero in the first room.</summary>
+    static void UmmauertMitAusgang()
     {
-        Betreten();
         Tilemap ground = Generator.ground, wall = Generator.wall;
-        Assert.Equal(4, Application.loadedLevel);
         foreach (Vector3Int c in ground.Cells.Where(c => wall.GetTile(c) == null))
         {
             for (int dx = -1; dx <= 1; dx++)
                 for (int dy = -1; dy <= 1; dy++)
                     Assert.NotNull(ground.GetTile(new Vector3Int(c.x + dx, c.y + dy, 0)));
         }
-        bool Boden(Vector3 p) => ground.GetTile(Zelle(p)) != null && wall.GetTile(Zelle(p)) == null;
         var exits = Engine.Objects.Where(o => o.GetComponent<DungeonExitScript>() != null).ToList();
         Assert.Single(exits);
         Assert.True(Boden(exits[0].transform.position));
         Assert.Equal(1, Spieler.transform.position.x);
         Assert.True(Boden(Spieler.transform.position));
+    }
+
+    [Fact]
+    public void TheDungeonIsAChainOfWalledRoomsWithAnExitMonstersItemsAndTheHeroInTheFirstRoom()
+    {
+        Betreten();
+        Assert.Equal(4, Application.loadedLevel);
+        UmmauertMitAusgang();
         var monster = GameObject.FindGameObjectsWithTag("Monster");
         var items = GameObject.FindGameObjectsWithTag("objekt");
         Assert.NotEmpty(monster);
@@ -33,6 +40,20 @@ public class DungeonTests : DungeonWelt
         Assert.All(monster.Concat(items), o => Assert.True(Boden(o.transform.position)));
         Assert.All(monster.Concat(items), o => Assert.True(Vector3.Distance(o.transform.position, Spieler.transform.position) > 1.5f));
         Assert.Contains("@", Dungeon.Map());
+    }
+
+    [Fact]
+    public void ASmallLevelWithManyRoomsIsWalledAllRoundWithItsStartRoomAndExit()
+    {
+        Betreten();
+        for (int seed = 1; seed <= 40; seed++)
+        {
+            UnityEngine.Random.InitState(seed);
+            Engine.LoadScene(4);
+            (Generator.Width, Generator.Height, Generator.AnzahlRäume, Generator.RaumMinGroesse, Generator.RaumMaxGroesse) = (10, 10, 12, 3, 10);
+            Engine.RunFrame();
+            UmmauertMitAusgang();
+        }
     }
 
     [Fact]
