@@ -38,37 +38,29 @@ public class MonsterTests : DungeonWelt
         Assert.Equal(-1, m.transform.localScale.x);
     }
 
-    [Fact]
-    public void AMonsterGivesUpTheChaseThreeSecondsAfterLosingSight()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AMonsterGivesUpTheChaseThreeSecondsAfterLosingSight(bool strahlTrifftNichts)
     {
         GameObject m = Monster(new Vector3(2.5f, 2.5f, 0));
         Engine.RunFrame();
         m.GetComponent<StatsVonGameObject>().Speed = 0.3f;
         Sekunden(0.2f);
-        Spieler.transform.position = new Vector3(-8, Spieler.transform.position.y, 0);
+        if (strahlTrifftNichts)
+        {
+            Generator.wall.gameObject.SetActive(false);
+            Spieler.layer = 0;
+        }
+        else
+        {
+            Spieler.transform.position = new Vector3(-8, Spieler.transform.position.y, 0);
+        }
         Sekunden(1);
         Vector3 p1 = m.transform.position;
         Sekunden(1);
         Assert.NotEqual(p1, m.transform.position);
         Sekunden(1.5f);
-        Vector3 p2 = m.transform.position;
-        Sekunden(1);
-        Assert.Equal(p2, m.transform.position);
-    }
-
-    [Fact]
-    public void AMonsterWhoseRayHitsNothingGoesOnToTheLastSeenPointAndGivesUp()
-    {
-        GameObject m = Monster(new Vector3(2.5f, 2.5f, 0));
-        Engine.RunFrame();
-        m.GetComponent<StatsVonGameObject>().Speed = 0.3f;
-        Sekunden(0.2f);
-        Generator.wall.gameObject.SetActive(false);
-        Spieler.layer = 0;
-        Vector3 p1 = m.transform.position;
-        Sekunden(1);
-        Assert.NotEqual(p1, m.transform.position);
-        Sekunden(2.5f);
         Vector3 p2 = m.transform.position;
         Sekunden(1);
         Assert.Equal(p2, m.transform.position);
