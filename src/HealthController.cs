@@ -41,7 +41,7 @@ public class HealthController : MonoBehaviour
         }
         else if (PlayerPrefs.GetFloat("Health", 0f) > 0)
         {
-            health = PlayerPrefs.GetFloat("Health");
+            health = Mathf.Min(PlayerPrefs.GetFloat("Health"), maxHealth);
         }
         // The first regeneration tick comes one step after the start, so a level loaded late does
         // not catch up tick by tick.
