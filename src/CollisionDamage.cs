@@ -7,22 +7,22 @@ public class CollisionDamage : MonoBehaviour
     public float ZeitWiederholperiode = 1f;
     private bool makeDamageAble = true;
 
-    private void OnTriggerEnter2D(Collider2D collision2)
+    private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision2.CompareTag("Spieler"))
+        if (collision.CompareTag("Spieler"))
         {
             // Entering always hits at once, whatever the cooldown.
-            collision2.gameObject.GetComponent<HealthController>().ApplyDamage(damage, Schadensart);
+            collision.gameObject.GetComponent<HealthController>().ApplyDamage(damage, Schadensart);
         }
     }
 
-    private void OnTriggerStay2D(Collider2D collision2)
+    private void OnTriggerStay2D(Collider2D collision)
     {
 
         // While staying inside, damage repeats at most once per ZeitWiederholperiode seconds.
-        if (collision2.CompareTag("Spieler") && makeDamageAble == true)
+        if (collision.CompareTag("Spieler") && makeDamageAble == true)
         {
-            collision2.gameObject.GetComponent<HealthController>().ApplyDamage(damage, Schadensart);
+            collision.gameObject.GetComponent<HealthController>().ApplyDamage(damage, Schadensart);
             makeDamageAble = false;
             Invoke("doFalsemakeDamageAble", ZeitWiederholperiode);
         }

@@ -96,23 +96,23 @@ public class DMGenManagerScript : MonoBehaviour
                 hc.healthReg = hc.healthReg + 1;
                 // Resistenzen
 
-                Resistenz res2 = new Resistenz();
-                res2.Typ = SchadensartenEnum.Wucht;
-                res2.Betrag = 2;
-                res2.inProzent = true;
-                hc.AddPlayerResistenz(res2);
+                Resistenz dwarfWucht = new Resistenz();
+                dwarfWucht.Typ = SchadensartenEnum.Wucht;
+                dwarfWucht.Betrag = 2;
+                dwarfWucht.inProzent = true;
+                hc.AddPlayerResistenz(dwarfWucht);
 
-                Resistenz res3 = new Resistenz();
-                res3.Typ = SchadensartenEnum.Hitze;
-                res3.Betrag = 2;
-                res3.inProzent = true;
-                hc.AddPlayerResistenz(res3);
+                Resistenz dwarfHitze = new Resistenz();
+                dwarfHitze.Typ = SchadensartenEnum.Hitze;
+                dwarfHitze.Betrag = 2;
+                dwarfHitze.inProzent = true;
+                hc.AddPlayerResistenz(dwarfHitze);
 
-                Resistenz res4 = new Resistenz();
-                res4.Typ = SchadensartenEnum.Feuer;
-                res4.Betrag = 2;
-                res4.inProzent = true;
-                hc.AddPlayerResistenz(res4);
+                Resistenz dwarfFeuer = new Resistenz();
+                dwarfFeuer.Typ = SchadensartenEnum.Feuer;
+                dwarfFeuer.Betrag = 2;
+                dwarfFeuer.inProzent = true;
+                hc.AddPlayerResistenz(dwarfFeuer);
 
                 break;
             case "Elf":
@@ -120,23 +120,23 @@ public class DMGenManagerScript : MonoBehaviour
                 playerContr.ProzMaxMana = playerContr.ProzMaxMana + 5;
                 playerContr.manaReg = playerContr.manaReg + 1;
 
-                Resistenz res = new Resistenz();
-                res.Typ = SchadensartenEnum.Magic;
-                res.Betrag = 2;
-                res.inProzent = true;
-                hc.AddPlayerResistenz(res);
+                Resistenz elfMagic = new Resistenz();
+                elfMagic.Typ = SchadensartenEnum.Magic;
+                elfMagic.Betrag = 2;
+                elfMagic.inProzent = true;
+                hc.AddPlayerResistenz(elfMagic);
 
-                Resistenz res7 = new Resistenz();
-                res7.Typ = SchadensartenEnum.Gleissend;
-                res7.Betrag = 2;
-                res7.inProzent = true;
-                hc.AddPlayerResistenz(res7);
+                Resistenz elfGleissend = new Resistenz();
+                elfGleissend.Typ = SchadensartenEnum.Gleissend;
+                elfGleissend.Betrag = 2;
+                elfGleissend.inProzent = true;
+                hc.AddPlayerResistenz(elfGleissend);
 
-                Resistenz res8 = new Resistenz();
-                res8.Typ = SchadensartenEnum.Psychisch;
-                res8.Betrag = 2;
-                res8.inProzent = true;
-                hc.AddPlayerResistenz(res8);
+                Resistenz elfPsychisch = new Resistenz();
+                elfPsychisch.Typ = SchadensartenEnum.Psychisch;
+                elfPsychisch.Betrag = 2;
+                elfPsychisch.inProzent = true;
+                hc.AddPlayerResistenz(elfPsychisch);
 
                 break;
             case "Gnome":
@@ -144,17 +144,17 @@ public class DMGenManagerScript : MonoBehaviour
                 playerContr.ProzMaxMana = playerContr.ProzMaxMana + 5;
                 playerContr.manaReg = playerContr.manaReg + 1;
 
-                Resistenz res5 = new Resistenz();
-                res5.Typ = SchadensartenEnum.Heiligen;
-                res5.Betrag = 2;
-                res5.inProzent = true;
-                hc.AddPlayerResistenz(res5);
+                Resistenz gnomeHeiligen = new Resistenz();
+                gnomeHeiligen.Typ = SchadensartenEnum.Heiligen;
+                gnomeHeiligen.Betrag = 2;
+                gnomeHeiligen.inProzent = true;
+                hc.AddPlayerResistenz(gnomeHeiligen);
 
-                Resistenz res6 = new Resistenz();
-                res6.Typ = SchadensartenEnum.Elektro;
-                res6.Betrag = 2;
-                res6.inProzent = true;
-                hc.AddPlayerResistenz(res6);
+                Resistenz gnomeElektro = new Resistenz();
+                gnomeElektro.Typ = SchadensartenEnum.Elektro;
+                gnomeElektro.Betrag = 2;
+                gnomeElektro.inProzent = true;
+                hc.AddPlayerResistenz(gnomeElektro);
 
                 // 5 percent more speed, for example 10 becomes 10.5.
                 playerContr.speed += (playerContr.speed /100)*5;
@@ -166,17 +166,17 @@ public class DMGenManagerScript : MonoBehaviour
                 hc.healthReg = hc.healthReg + 1;
                 // Resistenzen
 
-                Resistenz res9 = new Resistenz();
-                res9.Typ = SchadensartenEnum.Frost;
-                res9.Betrag = 1.5f;
-                res9.inProzent = true;
-                hc.AddPlayerResistenz(res9);
+                Resistenz halfingFrost = new Resistenz();
+                halfingFrost.Typ = SchadensartenEnum.Frost;
+                halfingFrost.Betrag = 1.5f;
+                halfingFrost.inProzent = true;
+                hc.AddPlayerResistenz(halfingFrost);
 
-                Resistenz res10 = new Resistenz();
-                res10.Typ = SchadensartenEnum.Magic;
-                res10.Betrag = 2;
-                res10.inProzent = true;
-                hc.AddPlayerResistenz(res10);
+                Resistenz halfingMagic = new Resistenz();
+                halfingMagic.Typ = SchadensartenEnum.Magic;
+                halfingMagic.Betrag = 2;
+                halfingMagic.inProzent = true;
+                hc.AddPlayerResistenz(halfingMagic);
 
                 // Raises the maximum only, current Ausdauer is unchanged.
                 playerContr.maxAusdauer += 3f;
@@ -189,17 +189,17 @@ public class DMGenManagerScript : MonoBehaviour
 
                 // Resistenzen
 
-                Resistenz res11 = new Resistenz();
-                res11.Typ = SchadensartenEnum.Gift;
-                res11.Betrag = 4f;
-                res11.inProzent = true;
-                hc.AddPlayerResistenz(res11);
+                Resistenz koboldGift = new Resistenz();
+                koboldGift.Typ = SchadensartenEnum.Gift;
+                koboldGift.Betrag = 4f;
+                koboldGift.inProzent = true;
+                hc.AddPlayerResistenz(koboldGift);
 
-                Resistenz res12 = new Resistenz();
-                res12.Typ = SchadensartenEnum.Säure;
-                res12.Betrag = 2f;
-                res12.inProzent = true;
-                hc.AddPlayerResistenz(res12);
+                Resistenz koboldSäure = new Resistenz();
+                koboldSäure.Typ = SchadensartenEnum.Säure;
+                koboldSäure.Betrag = 2f;
+                koboldSäure.inProzent = true;
+                hc.AddPlayerResistenz(koboldSäure);
 
                 break;
             case "Minotaur":
@@ -210,23 +210,23 @@ public class DMGenManagerScript : MonoBehaviour
 
                 // Resistenzen
 
-                Resistenz res13 = new Resistenz();
-                res13.Typ = SchadensartenEnum.Wucht;
-                res13.Betrag = 2f;
-                res13.inProzent = true;
-                hc.AddPlayerResistenz(res13);
+                Resistenz minotaurWucht = new Resistenz();
+                minotaurWucht.Typ = SchadensartenEnum.Wucht;
+                minotaurWucht.Betrag = 2f;
+                minotaurWucht.inProzent = true;
+                hc.AddPlayerResistenz(minotaurWucht);
 
-                Resistenz res14 = new Resistenz();
-                res14.Typ = SchadensartenEnum.Hieb;
-                res14.Betrag = 2f;
-                res14.inProzent = true;
-                hc.AddPlayerResistenz(res14);
+                Resistenz minotaurHieb = new Resistenz();
+                minotaurHieb.Typ = SchadensartenEnum.Hieb;
+                minotaurHieb.Betrag = 2f;
+                minotaurHieb.inProzent = true;
+                hc.AddPlayerResistenz(minotaurHieb);
 
-                Resistenz res15 = new Resistenz();
-                res15.Typ = SchadensartenEnum.Stich;
-                res15.Betrag = 2f;
-                res15.inProzent = true;
-                hc.AddPlayerResistenz(res15);
+                Resistenz minotaurStich = new Resistenz();
+                minotaurStich.Typ = SchadensartenEnum.Stich;
+                minotaurStich.Betrag = 2f;
+                minotaurStich.inProzent = true;
+                hc.AddPlayerResistenz(minotaurStich);
 
                 break;
             case "Ogre":
@@ -241,17 +241,17 @@ public class DMGenManagerScript : MonoBehaviour
 
                 // Resistenzen
 
-                Resistenz res16 = new Resistenz();
-                res16.Typ = SchadensartenEnum.Schall;
-                res16.Betrag = 3f;
-                res16.inProzent = true;
-                hc.AddPlayerResistenz(res16);
+                Resistenz sprigganSchall = new Resistenz();
+                sprigganSchall.Typ = SchadensartenEnum.Schall;
+                sprigganSchall.Betrag = 3f;
+                sprigganSchall.inProzent = true;
+                hc.AddPlayerResistenz(sprigganSchall);
 
-                Resistenz res17 = new Resistenz();
-                res17.Typ = SchadensartenEnum.Nektrotisch;
-                res17.Betrag = 2f;
-                res17.inProzent = true;
-                hc.AddPlayerResistenz(res17);
+                Resistenz sprigganNektrotisch = new Resistenz();
+                sprigganNektrotisch.Typ = SchadensartenEnum.Nektrotisch;
+                sprigganNektrotisch.Betrag = 2f;
+                sprigganNektrotisch.inProzent = true;
+                hc.AddPlayerResistenz(sprigganNektrotisch);
 
                 break;
             case "Troll":
@@ -261,11 +261,11 @@ public class DMGenManagerScript : MonoBehaviour
 
                 // Resistenzen
 
-                Resistenz res18 = new Resistenz();
-                res18.Typ = SchadensartenEnum.Frost;
-                res18.Betrag = 3f;
-                res18.inProzent = true;
-                hc.AddPlayerResistenz(res18);
+                Resistenz trollFrost = new Resistenz();
+                trollFrost.Typ = SchadensartenEnum.Frost;
+                trollFrost.Betrag = 3f;
+                trollFrost.inProzent = true;
+                hc.AddPlayerResistenz(trollFrost);
 
                 break;
         }

@@ -48,7 +48,7 @@ using Debug = UnityEngine.Debug;
         /// </summary>
         private int storageCount = 16;
         public float GoldCoinIventar = 0;
-        private Sprite miauSprite ;
+        private Sprite itemSprite ;
         private float ItemHealthPoints;
         private float ItemManaPoints;
         private float ItemAusdauerPoints;
@@ -58,10 +58,10 @@ using Debug = UnityEngine.Debug;
         public Sprite none;
         public Color tempColor2;
 
-        private GameObject Player2;
+        private GameObject Spieler;
         private RaycastHit2D hit;
 
-        private GameObject Stiefel;
+        private GameObject Rüstungsbild;
         private GameObject Helm;
         private GameObject Hose;
         private GameObject torso;
@@ -76,7 +76,7 @@ using Debug = UnityEngine.Debug;
         public GameObject ItemInfoText;
         public Text GoldText;
         private int x;
-        private int y;
+        private int Rüstungsindex;
         private int AusgewähltesItemfürItemInfotext;
 
 
@@ -106,7 +106,7 @@ using Debug = UnityEngine.Debug;
             gameObject.SetActive(true);
             playercrontroller = GameObject.FindGameObjectWithTag("Spieler").GetComponent<Playercrontroller23>();
             healthController = GameObject.FindGameObjectWithTag("Spieler").GetComponent<HealthController>();
-            Player2 = GameObject.FindGameObjectWithTag("Spieler");
+            Spieler = GameObject.FindGameObjectWithTag("Spieler");
             GoldText.text = "" + GoldCoinIventar;
             // Cooldowns tick on a fixed timer every RepeatTime seconds (0.05), not every frame.
             InvokeRepeating("UpdateAbblinkzeit", 0f, RepeatTime);
@@ -127,7 +127,7 @@ using Debug = UnityEngine.Debug;
         public void AddItem(GameObject item)
         {
             Debug.Log("Spieler hat ein Item aufgesammelt");
-            miauSprite = item.GetComponent<SpriteRenderer>().sprite;
+            itemSprite = item.GetComponent<SpriteRenderer>().sprite;
 
             for (int i = 0; i < storageCount; i++)
             {
@@ -135,14 +135,12 @@ using Debug = UnityEngine.Debug;
                 {
                     item.SetActive(false);
                     Debug.Log("Slot "+(i+1)+" ist frei");
-                    SlotsUi[i].GetComponent<Image>().sprite = miauSprite;
+                    SlotsUi[i].GetComponent<Image>().sprite = itemSprite;
                     var color = SlotsUi[i].GetComponent<Image>().color;
                     color.a = 1;
                     SlotsUi[i].GetComponent<Image>().color = color;
                     itemsinInventory[i] = item;
-                    // Both the assignment and the break end the loop after the first free slot, so
-                    // one pickup fills only one slot.
-                    i = 9999;
+                    // The loop ends after the first free slot, so one pickup fills only one slot.
                     break;
                 }
             }
@@ -323,16 +321,16 @@ using Debug = UnityEngine.Debug;
                     Debug.Log("meowsdasdasdsada----------------");
 
 
-                    // This chain picks the equipment index y and its current armour object for the
-                    // item's kind. It checks the target first, then the source, and the first
-                    // match jumps to skip. If no branch matches, as in a move between two backpack
-                    // slots, y and Stiefel keep whatever the previous call left in them.
+                    // This chain picks the equipment index Rüstungsindex and its current armour
+                    // object Rüstungsbild for the item's kind. It checks the target first, then the
+                    // source, and the first match jumps to skip. If no branch matches, as in a move
+                    // between two backpack slots, both keep whatever the previous call left in them.
                     if (objektArt == "stiefel")
                     {
                         if(tempIntneu == 34 || tempIntalt == 34)
                         {
-                            Stiefel = ArmorInventoryPrefabs[34];
-                            y = 34;
+                            Rüstungsbild = ArmorInventoryPrefabs[34];
+                            Rüstungsindex = 34;
                             goto skip;
                         }
                     }
@@ -341,8 +339,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 17 || tempIntalt == 17)
                         {
-                            Stiefel = ArmorInventoryPrefabs[17];
-                            y = 17;
+                            Rüstungsbild = ArmorInventoryPrefabs[17];
+                            Rüstungsindex = 17;
                             goto skip;
                         }
                     }
@@ -351,8 +349,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 21 || tempIntalt == 21)
                         {
-                            Stiefel = ArmorInventoryPrefabs[21];
-                            y = 21;
+                            Rüstungsbild = ArmorInventoryPrefabs[21];
+                            Rüstungsindex = 21;
                             goto skip;
                         }
                     }
@@ -361,8 +359,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 27 || tempIntalt == 27)
                         {
-                            Stiefel = ArmorInventoryPrefabs[27];
-                            y = 27;
+                            Rüstungsbild = ArmorInventoryPrefabs[27];
+                            Rüstungsindex = 27;
                             goto skip;
                         }
                     }
@@ -371,8 +369,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 30 || tempIntalt == 30)
                         {
-                            Stiefel = ArmorInventoryPrefabs[30];
-                            y = 30;
+                            Rüstungsbild = ArmorInventoryPrefabs[30];
+                            Rüstungsindex = 30;
                             goto skip;
                         }
                     }
@@ -381,8 +379,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 32 || tempIntalt == 32)
                         {
-                            Stiefel = ArmorInventoryPrefabs[32];
-                            y = 32;
+                            Rüstungsbild = ArmorInventoryPrefabs[32];
+                            Rüstungsindex = 32;
                             goto skip;
                         }
                     }
@@ -391,8 +389,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 23 || tempIntalt == 23)
                         {
-                            Stiefel = ArmorInventoryPrefabs[23];
-                            y = 23;
+                            Rüstungsbild = ArmorInventoryPrefabs[23];
+                            Rüstungsindex = 23;
                             goto skip;
                         }
                     }
@@ -401,8 +399,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 19 || tempIntalt == 19)
                         {
-                            Stiefel = ArmorInventoryPrefabs[19];
-                            y = 19;
+                            Rüstungsbild = ArmorInventoryPrefabs[19];
+                            Rüstungsindex = 19;
                             goto skip;
                         }
                     }
@@ -411,8 +409,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 33 || tempIntalt == 33)
                         {
-                            Stiefel = ArmorInventoryPrefabs[33];
-                            y = 33;
+                            Rüstungsbild = ArmorInventoryPrefabs[33];
+                            Rüstungsindex = 33;
                             goto skip;
                         }
                     }
@@ -421,8 +419,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 35 || tempIntalt == 35)
                         {
-                            Stiefel = ArmorInventoryPrefabs[35];
-                            y = 35;
+                            Rüstungsbild = ArmorInventoryPrefabs[35];
+                            Rüstungsindex = 35;
                             goto skip;
                         }
                     }
@@ -431,8 +429,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 25 || tempIntalt == 25)
                         {
-                            Stiefel = ArmorInventoryPrefabs[25];
-                            y = 25;
+                            Rüstungsbild = ArmorInventoryPrefabs[25];
+                            Rüstungsindex = 25;
                             goto skip;
                         }
                     }
@@ -441,8 +439,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 25 || tempIntalt == 25)
                         {
-                            Stiefel = ArmorInventoryPrefabs[25];
-                            y = 25;
+                            Rüstungsbild = ArmorInventoryPrefabs[25];
+                            Rüstungsindex = 25;
                             goto skip;
                         }
                     }
@@ -451,8 +449,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 25 || tempIntalt == 25)
                         {
-                            Stiefel = ArmorInventoryPrefabs[25];
-                            y = 25;
+                            Rüstungsbild = ArmorInventoryPrefabs[25];
+                            Rüstungsindex = 25;
                             goto skip;
                         }
                     }
@@ -461,8 +459,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 25 || tempIntalt == 25)
                         {
-                            Stiefel = ArmorInventoryPrefabs[25];
-                            y = 25;
+                            Rüstungsbild = ArmorInventoryPrefabs[25];
+                            Rüstungsindex = 25;
                             goto skip;
                         }
                     }
@@ -471,8 +469,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 25 || tempIntalt == 25)
                         {
-                            Stiefel = ArmorInventoryPrefabs[25];
-                            y = 25;
+                            Rüstungsbild = ArmorInventoryPrefabs[25];
+                            Rüstungsindex = 25;
                             goto skip;
                         }
                     }
@@ -481,8 +479,8 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 29 || tempIntalt == 29)
                         {
-                            Stiefel = ArmorInventoryPrefabs[29];
-                            y = 29;
+                            Rüstungsbild = ArmorInventoryPrefabs[29];
+                            Rüstungsindex = 29;
                             goto skip;
                         }
                     }
@@ -491,15 +489,14 @@ using Debug = UnityEngine.Debug;
                     {
                         if (tempIntneu == 31 || tempIntalt == 31)
                         {
-                            Stiefel = ArmorInventoryPrefabs[31];
-                            y = 31;
+                            Rüstungsbild = ArmorInventoryPrefabs[31];
+                            Rüstungsindex = 31;
                         }
                     }
 
                     // Everything below runs for every accepted move, whether or not an equipment
                     // index was found above.
                     skip:
-                    var tempBild = altesItem.GetComponent<Image>().sprite;
 
                     // The reference moves before the old entry is cleared. RüstungAnlegen and
                     // RüstungAblegen then read the item from its new index tempIntneu.
@@ -540,7 +537,7 @@ using Debug = UnityEngine.Debug;
                     {
                         RüstungAblegen(ArmorInventoryPrefabs[tempIntalt]);
                         ArmorInventoryPrefabs[tempIntalt] = null;
-                        Destroy(Stiefel);
+                        Destroy(Rüstungsbild);
                     }
 
 
@@ -551,10 +548,10 @@ using Debug = UnityEngine.Debug;
                     if (tempIntneu > 15 && tempIntneu < 35 && tempIntneu != 25)
                     {
                         Debug.Log("Der Slot ist ein ArmorSlot");
-                        Stiefel = itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().BildFürSpieler;
-                        Stiefel = Instantiate(Stiefel, Player2.transform.position, Quaternion.identity);
-                        Stiefel.transform.SetParent(Player2.transform);
-                        ArmorInventoryPrefabs[tempIntneu] = Stiefel;
+                        Rüstungsbild = itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().BildFürSpieler;
+                        Rüstungsbild = Instantiate(Rüstungsbild, Spieler.transform.position, Quaternion.identity);
+                        Rüstungsbild.transform.SetParent(Spieler.transform);
+                        ArmorInventoryPrefabs[tempIntneu] = Rüstungsbild;
                         RüstungAnlegen();
                     }
                 }
@@ -727,7 +724,7 @@ using Debug = UnityEngine.Debug;
                             // A copy of the stored item is spawned 1.1 units to the left of the
                             // player and made active. The slot then forgets the original.
                             GameObject items = Instantiate(itemsinInventory[tempIntneu].gameObject,
-                                Player2.transform.position - new Vector3(1.10f, 0f, 0f), Quaternion.identity);
+                                Spieler.transform.position - new Vector3(1.10f, 0f, 0f), Quaternion.identity);
                             items.SetActive(true);
                             itemsinInventory[tempIntneu] = null;
 
@@ -1090,8 +1087,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 34 || tempIntalt == 34)
                             {
-                                Stiefel = ArmorInventoryPrefabs[34];
-                                y = 34;
+                                Rüstungsbild = ArmorInventoryPrefabs[34];
+                                Rüstungsindex = 34;
                                 goto skip;
                             }
                         }
@@ -1100,8 +1097,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 17 || tempIntalt == 17)
                             {
-                                Stiefel = ArmorInventoryPrefabs[17];
-                                y = 17;
+                                Rüstungsbild = ArmorInventoryPrefabs[17];
+                                Rüstungsindex = 17;
                                 goto skip;
                             }
                         }
@@ -1110,8 +1107,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 21 || tempIntalt == 21)
                             {
-                                Stiefel = ArmorInventoryPrefabs[21];
-                                y = 21;
+                                Rüstungsbild = ArmorInventoryPrefabs[21];
+                                Rüstungsindex = 21;
                                 goto skip;
                             }
                         }
@@ -1120,8 +1117,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 27 || tempIntalt == 27)
                             {
-                                Stiefel = ArmorInventoryPrefabs[27];
-                                y = 27;
+                                Rüstungsbild = ArmorInventoryPrefabs[27];
+                                Rüstungsindex = 27;
                                 goto skip;
                             }
                         }
@@ -1130,8 +1127,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 30 || tempIntalt == 30)
                             {
-                                Stiefel = ArmorInventoryPrefabs[30];
-                                y = 30;
+                                Rüstungsbild = ArmorInventoryPrefabs[30];
+                                Rüstungsindex = 30;
                                 goto skip;
                             }
                         }
@@ -1140,8 +1137,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 32 || tempIntalt == 32)
                             {
-                                Stiefel = ArmorInventoryPrefabs[32];
-                                y = 32;
+                                Rüstungsbild = ArmorInventoryPrefabs[32];
+                                Rüstungsindex = 32;
                                 goto skip;
                             }
                         }
@@ -1150,8 +1147,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 23 || tempIntalt == 23)
                             {
-                                Stiefel = ArmorInventoryPrefabs[23];
-                                y = 23;
+                                Rüstungsbild = ArmorInventoryPrefabs[23];
+                                Rüstungsindex = 23;
                                 goto skip;
                             }
                         }
@@ -1160,8 +1157,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 19 || tempIntalt == 19)
                             {
-                                Stiefel = ArmorInventoryPrefabs[19];
-                                y = 19;
+                                Rüstungsbild = ArmorInventoryPrefabs[19];
+                                Rüstungsindex = 19;
                                 goto skip;
                             }
                         }
@@ -1170,8 +1167,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 33 || tempIntalt == 33)
                             {
-                                Stiefel = ArmorInventoryPrefabs[33];
-                                y = 33;
+                                Rüstungsbild = ArmorInventoryPrefabs[33];
+                                Rüstungsindex = 33;
                                 goto skip;
                             }
                         }
@@ -1180,8 +1177,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 35 || tempIntalt == 35)
                             {
-                                Stiefel = ArmorInventoryPrefabs[35];
-                                y = 35;
+                                Rüstungsbild = ArmorInventoryPrefabs[35];
+                                Rüstungsindex = 35;
                                 goto skip;
                             }
                         }
@@ -1190,8 +1187,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 25 || tempIntalt == 25)
                             {
-                                Stiefel = ArmorInventoryPrefabs[25];
-                                y = 25;
+                                Rüstungsbild = ArmorInventoryPrefabs[25];
+                                Rüstungsindex = 25;
                                 goto skip;
                             }
                         }
@@ -1200,8 +1197,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 25 || tempIntalt == 25)
                             {
-                                Stiefel = ArmorInventoryPrefabs[25];
-                                y = 25;
+                                Rüstungsbild = ArmorInventoryPrefabs[25];
+                                Rüstungsindex = 25;
                                 goto skip;
                             }
                         }
@@ -1210,8 +1207,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 25 || tempIntalt == 25)
                             {
-                                Stiefel = ArmorInventoryPrefabs[25];
-                                y = 25;
+                                Rüstungsbild = ArmorInventoryPrefabs[25];
+                                Rüstungsindex = 25;
                                 goto skip;
                             }
                         }
@@ -1220,8 +1217,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 25 || tempIntalt == 25)
                             {
-                                Stiefel = ArmorInventoryPrefabs[25];
-                                y = 25;
+                                Rüstungsbild = ArmorInventoryPrefabs[25];
+                                Rüstungsindex = 25;
                                 goto skip;
                             }
                         }
@@ -1230,8 +1227,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 25 || tempIntalt == 25)
                             {
-                                Stiefel = ArmorInventoryPrefabs[25];
-                                y = 25;
+                                Rüstungsbild = ArmorInventoryPrefabs[25];
+                                Rüstungsindex = 25;
                                 goto skip;
                             }
                         }
@@ -1240,8 +1237,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 29 || tempIntalt == 29)
                             {
-                                Stiefel = ArmorInventoryPrefabs[29];
-                                y = 29;
+                                Rüstungsbild = ArmorInventoryPrefabs[29];
+                                Rüstungsindex = 29;
                                 goto skip;
                             }
                         }
@@ -1250,8 +1247,8 @@ using Debug = UnityEngine.Debug;
                         {
                             if (tempIntneu == 31 || tempIntalt == 31)
                             {
-                                Stiefel = ArmorInventoryPrefabs[31];
-                                y = 31;
+                                Rüstungsbild = ArmorInventoryPrefabs[31];
+                                Rüstungsindex = 31;
                             }
                         }
 
@@ -1277,9 +1274,9 @@ using Debug = UnityEngine.Debug;
                         {
                             itemsinInventory[tempIntneu].GetComponent<WaffenStats>().WaffenSpells = PSIS.itemsinInventory[tempIntneu].waffenStatsToSave[0].WaffenSpells;
                             Debug.LogError("Ist ne waffe");
-                            itemsinInventory[tempIntneu].GetComponent<WaffenStats>().NahkampfGeschossPrefab = Player2.
+                            itemsinInventory[tempIntneu].GetComponent<WaffenStats>().NahkampfGeschossPrefab = Spieler.
                                 GetComponent<Playercrontroller23>().NahkampfPrefab;
-                            itemsinInventory[tempIntneu].GetComponent<WaffenStats>().spawnPoint = Player2.
+                            itemsinInventory[tempIntneu].GetComponent<WaffenStats>().spawnPoint = Spieler.
                                 GetComponent<Playercrontroller23>().spawnPoint;
                             for (int j = 0; j < itemsinInventory[tempIntneu].GetComponent<WaffenStats>().WaffenSpells.Count; j++)
                             {
@@ -1309,10 +1306,10 @@ using Debug = UnityEngine.Debug;
                         if (tempIntneu > 15 && tempIntneu < 35 && tempIntneu != 25)
                         {
                             Debug.Log("Der Slot ist ein ArmorSlot");
-                            Stiefel = itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().BildFürSpieler;
-                            Stiefel = Instantiate(Stiefel, Player2.transform.position, Quaternion.identity);
-                            Stiefel.transform.SetParent(Player2.transform);
-                            ArmorInventoryPrefabs[y] = Stiefel;
+                            Rüstungsbild = itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().BildFürSpieler;
+                            Rüstungsbild = Instantiate(Rüstungsbild, Spieler.transform.position, Quaternion.identity);
+                            Rüstungsbild.transform.SetParent(Spieler.transform);
+                            ArmorInventoryPrefabs[Rüstungsindex] = Rüstungsbild;
 
                             if (itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().Haltbarkeit > 0)
                             {
@@ -1322,14 +1319,14 @@ using Debug = UnityEngine.Debug;
                                     .zusätzlicheMana);
                                 playercrontroller.addMaxAusdauer(
                                     itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>().zusätzlicheAusdauer);
-                                for (int j2 = 0;
-                                     j2 < itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>()
+                                for (int j = 0;
+                                     j < itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>()
                                          .zusätzlicheResistenz.Count;
-                                     j2++)
+                                     j++)
                                 {
                                     healthController.AddPlayerResistenz(
                                         itemsinInventory[tempIntneu].GetComponent<HeilungObjekte>()
-                                            .zusätzlicheResistenz[j2]);
+                                            .zusätzlicheResistenz[j]);
                                 }
 
                                 int tempforSpells = AddSpells(

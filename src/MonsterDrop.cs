@@ -29,9 +29,9 @@ public class MonsterDrop : MonoBehaviour
             {
                 for (int i = 0; i < WhatToDrop.Count; i++)
                 {
-                    GameObject xyz = Instantiate(WhatToDrop[i], transform.position - new Vector3(0, 0, 0), Quaternion.identity);
+                    GameObject drop = Instantiate(WhatToDrop[i], transform.position - new Vector3(0, 0, 0), Quaternion.identity);
                     // Activated explicitly so that inactive prefabs appear when they are dropped.
-                    xyz.SetActive(true);
+                    drop.SetActive(true);
                 }
             }
         }
@@ -47,11 +47,11 @@ public class MonsterDrop : MonoBehaviour
             if (WieVielGoldDrop > 0)
             {
                 Debug.Log("Miau23_2");
-                GameObject xyz = Instantiate(GoldCoinGameobjekt, transform.position - new Vector3(0, 0, 0), Quaternion.identity);
-                xyz.SetActive(true);
+                GameObject coin = Instantiate(GoldCoinGameobjekt, transform.position - new Vector3(0, 0, 0), Quaternion.identity);
+                coin.SetActive(true);
                 // The coin carries the whole amount, so there is one coin no matter how large the
                 // value is.
-                xyz.GetComponent<GoldCoinScript>().AnzahlGold = WieVielGoldDrop;
+                coin.GetComponent<GoldCoinScript>().AnzahlGold = WieVielGoldDrop;
             }
         }
         catch (System.Exception e)

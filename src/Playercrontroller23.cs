@@ -129,8 +129,7 @@ public class Playercrontroller23 : MonoBehaviour
         //attacking
         if (Input.GetKeyDown(KeyCode.J) || Input.GetKeyDown(KeyCode.Mouse0))
         {
-            // The single & evaluates both operands. The result is the same as with &&.
-            if (!isAttacking &!isBetaeupt)
+            if (!isAttacking && !isBetaeupt)
             {
                 // This is only a flag here. FixedUpdate consumes it, so a GetKeyDown press is kept
                 // until the next physics step.

@@ -15,7 +15,7 @@ public class STE_Verlangsamt : MonoBehaviour
 
 	private float speed;
 
-	private float speed23;
+	private float abgezogenerSpeed;
 
 	private float SlowStärkeInProzent;
 
@@ -33,14 +33,14 @@ public class STE_Verlangsamt : MonoBehaviour
 				gameObject.GetComponent<StatsVonGameObject>().Speed = SlowSpeed;
 				// Keeping the removed amount lets the restore add it back, so speed changes made
 				// elsewhere during the slow are kept.
-				speed23 = speed - SlowSpeed;
+				abgezogenerSpeed = speed - SlowSpeed;
 			}
 			else if (gameObject.GetComponent<Playercrontroller23>() != null)
 			{
 				speed = gameObject.GetComponent<Playercrontroller23>().speed;
 				SpeedAusrechnen();
 				gameObject.GetComponent<Playercrontroller23>().speed = SlowSpeed;
-				speed23 = speed - SlowSpeed;
+				abgezogenerSpeed = speed - SlowSpeed;
 			}
 		}
 	}
@@ -53,11 +53,11 @@ public class STE_Verlangsamt : MonoBehaviour
 			CancelInvoke("customUpdate");
 			if (gameObject.GetComponent<StatsVonGameObject>() != null)
 			{
-				gameObject.GetComponent<StatsVonGameObject>().Speed += speed23;
+				gameObject.GetComponent<StatsVonGameObject>().Speed += abgezogenerSpeed;
 			}
 			else if (gameObject.GetComponent<Playercrontroller23>() != null)
 			{
-				gameObject.GetComponent<Playercrontroller23>().speed += speed23;
+				gameObject.GetComponent<Playercrontroller23>().speed += abgezogenerSpeed;
 			}
             Destroy(this);
         }

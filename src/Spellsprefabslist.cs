@@ -28,9 +28,9 @@ public class Spellsprefabslist : MonoBehaviour
     private int HeilungCounter;
     private float heilungspellLevel = 1;
 
-    public void ausführendeWaffe2Zuweisen(GameObject temp45)
+    public void ausführendeWaffe2Zuweisen(GameObject ausführendeWaffe)
     {
-        this.ausführendeWaffe2 = temp45;
+        this.ausführendeWaffe2 = ausführendeWaffe;
     }
 
     public float getPlusAblinkzeit()

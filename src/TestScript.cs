@@ -58,11 +58,11 @@ public class TestScript : MonoBehaviour
         // Passing false keeps terrainMap, which makeTilesRect writes into during generation.
         clearMap(false);
 
-        Vector3Int CellTEst = new Vector3Int(Width / 2, Height / 2, 0);
+        Vector3Int mittelZelle = new Vector3Int(Width / 2, Height / 2, 0);
 
         // This tile is painted before any room, so the overlap checks treat it as ground and
         // reject rooms that would cover it.
-        ground.SetTile(CellTEst, groundTile001);
+        ground.SetTile(mittelZelle, groundTile001);
 
         // The theme is chosen once per level, so every ground and wall tile of the level comes
         // from the same theme. TileThemes must not be empty.
@@ -70,7 +70,7 @@ public class TestScript : MonoBehaviour
 
         makeDungeonVariante2();
 
-        Debug.Log(ground.GetCellCenterWorld(CellTEst));
+        Debug.Log(ground.GetCellCenterWorld(mittelZelle));
     }
 
     /// <summary>
@@ -163,7 +163,7 @@ public class TestScript : MonoBehaviour
         makeWall();
     }
 
-    int ausgangtemp25 = -1;
+    int ausgangSeite = -1;
 
 
 
@@ -172,8 +172,8 @@ public class TestScript : MonoBehaviour
     {
         //Startraum
         Vector2Int theRoomPosition = new Vector2Int(Random.Range(0, 0), Random.Range(0, Height));
-        Vector3Int TestPositionOnTileMap = new Vector3Int(theRoomPosition.x + 1, theRoomPosition.y + 1, 0);
-        Vector3 TestPositionInWorld = ground.CellToWorld(TestPositionOnTileMap);
+        Vector3Int SpielerStartZelle = new Vector3Int(theRoomPosition.x + 1, theRoomPosition.y + 1, 0);
+        Vector3 SpielerStartPosition = ground.CellToWorld(SpielerStartZelle);
 
         Vector2Int roomSize = makeRoomRect(theRoomPosition, true);
         // A start room that would cover the tile at the level center or leave the map is rolled
@@ -181,7 +181,7 @@ public class TestScript : MonoBehaviour
         while (roomSize.x == 0)
         {
             theRoomPosition = new Vector2Int(Random.Range(0, 0), Random.Range(0, Height));
-            TestPositionInWorld = ground.CellToWorld(new Vector3Int(theRoomPosition.x + 1, theRoomPosition.y + 1, 0));
+            SpielerStartPosition = ground.CellToWorld(new Vector3Int(theRoomPosition.x + 1, theRoomPosition.y + 1, 0));
             roomSize = makeRoomRect(theRoomPosition, true);
         }
 
@@ -231,7 +231,7 @@ public class TestScript : MonoBehaviour
                 //Das temporary muss wegen setTile gehen genau so wie ausgangTemporary
                 //zwei Variablen, da eins Nachkommazahlen hat zum Center ermittlen und das andere nicht
 
-                switch (ausgangtemp25)
+                switch (ausgangSeite)
                 {
                     //Oben
                     case 0:
@@ -245,12 +245,12 @@ public class TestScript : MonoBehaviour
                         Vector2Int ausgangOben = theRoomPosition;
                         theRoomPosition = theRoomPosition + weitermachenkasten + new Vector2Int(0, -1);
 
-                        int RaumSpawnPerlinNoiseGroeßeX = Random.Range(RaumMinGroesse, RaumMaxGroesse);
-                        int RaumSpawnPerlinNoiseGroeßeY = Random.Range(RaumMinGroesse, RaumMaxGroesse);
+                        int raumBreiteOben = Random.Range(RaumMinGroesse, RaumMaxGroesse);
+                        int raumHoeheOben = Random.Range(RaumMinGroesse, RaumMaxGroesse);
 
-                        theRoomPosition -= new Vector2Int(RaumSpawnPerlinNoiseGroeßeX, 0);
+                        theRoomPosition -= new Vector2Int(raumBreiteOben, 0);
 
-                        roomSize = makeRoomRectWithSize(theRoomPosition, RaumSpawnPerlinNoiseGroeßeX, RaumSpawnPerlinNoiseGroeßeY);
+                        roomSize = makeRoomRectWithSize(theRoomPosition, raumBreiteOben, raumHoeheOben);
 
                         // A size of (0,0) means the rectangle overlapped existing ground and
                         // nothing was painted.
@@ -298,14 +298,14 @@ public class TestScript : MonoBehaviour
                         Vector2Int ausgangUnten = theRoomPosition;
                         theRoomPosition = theRoomPosition + weitermachenkasten + new Vector2Int(-1, 0);
 
-                        int RaumSpawnPerlinNoiseGroeßeX45 = Random.Range(RaumMinGroesse, RaumMaxGroesse);
-                        int RaumSpawnPerlinNoiseGroeßeY45 = Random.Range(RaumMinGroesse, RaumMaxGroesse);
+                        int raumBreiteUnten = Random.Range(RaumMinGroesse, RaumMaxGroesse);
+                        int raumHoeheUnten = Random.Range(RaumMinGroesse, RaumMaxGroesse);
 
                         // Shifts by the new room's height, so the room extends away from the exit
                         // cell instead of over the last room.
-                        theRoomPosition -= new Vector2Int(0, RaumSpawnPerlinNoiseGroeßeY45);
+                        theRoomPosition -= new Vector2Int(0, raumHoeheUnten);
 
-                        roomSize = makeRoomRectWithSize(theRoomPosition, RaumSpawnPerlinNoiseGroeßeX45, RaumSpawnPerlinNoiseGroeßeY45);
+                        roomSize = makeRoomRectWithSize(theRoomPosition, raumBreiteUnten, raumHoeheUnten);
 
                         if (roomSize.x == 0)
                         {
@@ -353,8 +353,8 @@ public class TestScript : MonoBehaviour
             }
             while (failsCount >= 1 && failsCount <= 4);
 
-            Vector3Int CellTEst = new Vector3Int(theRoomPosition.x, theRoomPosition.y, 0);
-            Vector3 CenterWorld = ground.CellToWorld(CellTEst);
+            Vector3Int raumZelle = new Vector3Int(theRoomPosition.x, theRoomPosition.y, 0);
+            Vector3 raumWeltPosition = ground.CellToWorld(raumZelle);
             // Five failures in a row: the chain continues from the last room that was placed, and
             // no spawns happen for the room that failed.
             if (failsCount >= 4)
@@ -365,8 +365,8 @@ public class TestScript : MonoBehaviour
             else
             {
                 //RandomMonsterSpawn wirkt auf alle Räume, außer den ersten Raum
-                placeRandomMonsterInARoom(CenterWorld, roomSize);
-                placeRandomItemsInARoom(CenterWorld, roomSize);
+                placeRandomMonsterInARoom(raumWeltPosition, roomSize);
+                placeRandomItemsInARoom(raumWeltPosition, roomSize);
             }
 
 
@@ -381,15 +381,15 @@ public class TestScript : MonoBehaviour
         }
 
         //Damit das der Spieler außerhalb vom ausgangstore spawnt mit toter texture
-        int exitRoomgroeße_X = Random.Range(theRoomPosition.x + 1, theRoomPosition.x + (int)roomSize.x);
-        int exitRoomgroeße_Y = Random.Range(theRoomPosition.y + 1, theRoomPosition.y + (int)roomSize.y);
+        int exitZelleX = Random.Range(theRoomPosition.x + 1, theRoomPosition.x + (int)roomSize.x);
+        int exitZelleY = Random.Range(theRoomPosition.y + 1, theRoomPosition.y + (int)roomSize.y);
 
-        Vector3Int ExitWorldPosition = new Vector3Int(exitRoomgroeße_X, exitRoomgroeße_Y, 0);
-        Vector3 ExitWorldPositionFloat = ground.CellToWorld(ExitWorldPosition);
+        Vector3Int ExitZelle = new Vector3Int(exitZelleX, exitZelleY, 0);
+        Vector3 ExitWeltPosition = ground.CellToWorld(ExitZelle);
 
-        Instantiate(Exit, new Vector3(ExitWorldPositionFloat.x, ExitWorldPositionFloat.y, 0), Quaternion.identity);
+        Instantiate(Exit, new Vector3(ExitWeltPosition.x, ExitWeltPosition.y, 0), Quaternion.identity);
 
-        Debug.Log(exitRoomgroeße_X + "sadas" + exitRoomgroeße_Y);
+        Debug.Log(exitZelleX + "sadas" + exitZelleY);
 
 
         // Walls are built only after all rooms and exit openings exist, so the openings are not
@@ -397,7 +397,7 @@ public class TestScript : MonoBehaviour
         makeWall();
 
         // The position was computed before generation, at cell (1,1) inside the start room.
-        GameObject.FindGameObjectWithTag("Spieler").transform.position = TestPositionInWorld;
+        GameObject.FindGameObjectWithTag("Spieler").transform.position = SpielerStartPosition;
 
     }
 
@@ -560,7 +560,7 @@ public class TestScript : MonoBehaviour
     /// </summary>
     void makeWall()
     {
-        List<Vector3Int> vectorlist25 = new List<Vector3Int>();
+        List<Vector3Int> wandPositionen = new List<Vector3Int>();
         for (int x = -Width / 2 - 1; x <= Width * 2 - Width / 2; x++)
         {
             for (int y = -Height / 2 - 1; y <= Height * 2 - Height / 2; y++)
@@ -573,7 +573,7 @@ public class TestScript : MonoBehaviour
                     if (ground.GetTile(new Vector3Int(x + 1, y, 0)) != null || ground.GetTile(new Vector3Int(x - 1, y, 0)) != null || ground.GetTile(new Vector3Int(x, y + 1, 0)) != null || ground.GetTile(new Vector3Int(x, y - 1, 0)) != null || ground.GetTile(new Vector3Int(x + 1, y - 1, 0)) != null || ground.GetTile(new Vector3Int(x - 1, y + 1, 0)) != null || ground.GetTile(new Vector3Int(x + 1, y + 1, 0)) != null || ground.GetTile(new Vector3Int(x - 1, y - 1, 0)) != null)//zwei bedingungen damit auch die ecken berücksichtigt werden vom terrainTile
                     {
                         wall.SetTile(new Vector3Int(x, y, 0), getRandomWallTileFromTileTheme());
-                        vectorlist25.Add(new Vector3Int(x, y, 0));
+                        wandPositionen.Add(new Vector3Int(x, y, 0));
                     }
                 }
             }
@@ -581,7 +581,7 @@ public class TestScript : MonoBehaviour
 
         // Ground goes under the walls only after the scan. Painting it during the scan would make
         // the new ground spawn walls of its own.
-        foreach (Vector3Int vector in vectorlist25)
+        foreach (Vector3Int vector in wandPositionen)
         {
             ground.SetTile(vector, getRandomGroundTileFromTileTheme());
         }
@@ -590,31 +590,31 @@ public class TestScript : MonoBehaviour
     /// <summary>
     /// Picks a side from 0 to 3 and returns an offset from the room origin. Side 0 has x 0 and side
     /// 2 has y 0. Side 1 is at size.x + 1 and side 3 at size.y + 1. The side is stored in
-    /// ausgangtemp25 as well.
+    /// ausgangSeite as well.
     /// </summary>
     Vector2Int getRandomRoomAusgang(Vector2Int roomSize)
     {
         int randomZahlForAusgang = Random.Range(0, 4);
-        Vector2Int Breite = new Vector2Int(0, 0);
+        Vector2Int ausgang = new Vector2Int(0, 0);
         if (randomZahlForAusgang == 0)
         {
             //Langseite ist 0
-            Breite = (new Vector2Int(0, Random.Range(1, (int)roomSize.y)));//Index out of the bounds fehler hier vorher gesehen
+            ausgang = (new Vector2Int(0, Random.Range(1, (int)roomSize.y)));//Index out of the bounds fehler hier vorher gesehen
         }
         else if (randomZahlForAusgang == 1)
         {
-            Breite = (new Vector2Int((int)roomSize.x + 1, Random.Range(1, (int)roomSize.y)));
+            ausgang = (new Vector2Int((int)roomSize.x + 1, Random.Range(1, (int)roomSize.y)));
         }
         else if (randomZahlForAusgang == 2)
         {
-            Breite = (new Vector2Int(Random.Range(1, (int)roomSize.x), 0));
+            ausgang = (new Vector2Int(Random.Range(1, (int)roomSize.x), 0));
         }
         else if (randomZahlForAusgang == 3)
         {
-            Breite = (new Vector2Int(Random.Range(1, (int)roomSize.x), (int)roomSize.y + 1));
+            ausgang = (new Vector2Int(Random.Range(1, (int)roomSize.x), (int)roomSize.y + 1));
         }
-        ausgangtemp25 = randomZahlForAusgang;
-        return Breite;
+        ausgangSeite = randomZahlForAusgang;
+        return ausgang;
     }
 
     private void placeRandomMonsterInARoom(Vector3 roomPos, Vector2Int roomSize)
