@@ -17,18 +17,15 @@ public class DMGenManagerScript : MonoBehaviour
 
         Debug.LogError(currentGamesession);
 
-        PlayerInfo p = new PlayerInfo();
-
         //LoadPlayerStats
 
         try//load pstats
         {
 
 
-            PlayerStatsInventorySystem pisis = new PlayerStatsInventorySystem();
             // Any failure here, including a missing file that returns null, is swallowed and the
             // inventory keeps its scene state.
-            pisis = DataSaver.loadData<PlayerStatsInventorySystem>(currentGamesession, "playerStats");
+            PlayerStatsInventorySystem pisis = DataSaver.loadData<PlayerStatsInventorySystem>(currentGamesession, "playerStats");
         
             Debug.LogError(pisis.itemsinInventoryGameobject[0]);
 
@@ -38,7 +35,7 @@ public class DMGenManagerScript : MonoBehaviour
 
 
         // Outside any try, so the session's data file must exist for the rest of Start to run.
-        p = DataSaver.loadData<PlayerInfo>(currentGamesession, "data");
+        PlayerInfo p = DataSaver.loadData<PlayerInfo>(currentGamesession, "data");
 
         Debug.LogError(p.Name);
 

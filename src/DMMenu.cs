@@ -21,8 +21,7 @@ public class DMMenu : MonoBehaviour
 
         Debug.Log(currentGamesession);
 
-        PlayerInfo pi = new PlayerInfo();
-        pi = DataSaver.loadData<PlayerInfo>(currentGamesession,"data");
+        PlayerInfo pi = DataSaver.loadData<PlayerInfo>(currentGamesession,"data");
 
         Debug.LogError(pi.Name);
 
@@ -55,14 +54,12 @@ public class DMMenu : MonoBehaviour
 
         Debug.Log("Spiel wird gespeichert");
 
-        PlayerStatsInventorySystem pistt = new PlayerStatsInventorySystem();
         // Reads temp/test.txt and writes it to playerStats/<Name>.txt, the file DMGenManagerScript
         // loads. Without a dungeon run to keep, the saved stats stay as they are.
         PlayerStatsInventorySystem pis = DataSaver.loadData<PlayerStatsInventorySystem>("test", "temp");
 
 
-        PlayerInfo pi = new PlayerInfo();
-        pi = DataSaver.loadData<PlayerInfo>(currentGamesession, "data");
+        PlayerInfo pi = DataSaver.loadData<PlayerInfo>(currentGamesession, "data");
 
         if (pis != null)
         {

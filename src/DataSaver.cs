@@ -75,9 +75,7 @@ public class DataSaver
 
         string jsonData = Encoding.UTF8.GetString(jsonByte);
         // JsonUtility only fills public or [SerializeField] fields of serializable types.
-        object resultValue = JsonUtility.FromJson<T>(jsonData);
-
-        return (T)Convert.ChangeType(resultValue, typeof(T));
+        return JsonUtility.FromJson<T>(jsonData);
 
 
 

@@ -56,6 +56,6 @@ public class DungeonExitScript : MonoBehaviour
 
     void Start()
     {
-        Debug.LogError((GameObject)Resources.Load("prefabs/helmet_4", typeof(GameObject)));
+        Debug.LogError(Resources.Load("prefabs/helmet_4", typeof(GameObject)));
     }
 }

@@ -83,7 +83,6 @@ public class HeilungObjekte : MonoBehaviour
     {
         playercrontroller = GameObject.FindGameObjectWithTag("Spieler").GetComponent<Playercrontroller23>();
         healthController = GameObject.FindGameObjectWithTag("Spieler").GetComponent<HealthController>();
-        string checkIfTypeIsValid = objektArt.ToString();
 
         if (ItemSpellAblinkzeit.Count==0){
             for (int i=0;i<ItemSpells.Count; i++){

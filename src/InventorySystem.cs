@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using System.Linq;
-using System.Diagnostics;
 using System.Text.RegularExpressions;
-using Debug = UnityEngine.Debug;
 
 [System.Serializable]
     public class InventorySystem : MonoBehaviour
@@ -152,7 +149,7 @@ using Debug = UnityEngine.Debug;
             // Keypad 1 to 6 use the first six backpack slots. An item is used up only if it
             // restores some health, mana or stamina. An item with all three at zero stays in the
             // slot, even if it has resistances.
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < keypads.Length; i++)
             {
                 if (Input.GetKeyDown(keypads[i]))
                 {
@@ -202,12 +199,12 @@ using Debug = UnityEngine.Debug;
         
         // Takes the first run of digits in the slot's name. int.Parse throws if the name has no
         // digits, so every slot object must carry its number in its name.
-        string tempstringneu = System.Text.RegularExpressions.Regex.Match(neuerSlot.name, @"\d+").Value;
+        string tempstringneu = Regex.Match(neuerSlot.name, @"\d+").Value;
         int tempIntneu = int.Parse(tempstringneu);
         
         
         
-        string tempstringalt = System.Text.RegularExpressions.Regex.Match(altesItem.name, @"\d+").Value;
+        string tempstringalt = Regex.Match(altesItem.name, @"\d+").Value;
         int tempIntalt = int.Parse(tempstringalt);
         
         
@@ -299,7 +296,7 @@ using Debug = UnityEngine.Debug;
                 // staffs, wands and rods all share index 25. Gloves may go to 30 or 32, and rings
                 // to 33 or 35. A drop onto an occupied slot is ignored, because only empty targets
                 // reach this block.
-                if (tempIntneu < 16 || tempIntneu > 36 || 
+                if (tempIntneu < storageCount || tempIntneu > 36 || 
                     (objektArt == "stiefel" && tempIntneu == 34) ||
                     (objektArt == "helm" && tempIntneu == 17) ||
                     (objektArt == "back" && tempIntneu == 21) ||
@@ -566,7 +563,7 @@ using Debug = UnityEngine.Debug;
         /// </summary>
         public void HaltbarkeitVerringern(float damage)
         {
-            for (int i = 16; i < 35; i++)
+            for (int i = storageCount; i < 35; i++)
             {
                 if (itemsinInventory[i] != null && i != 25)
                 {
@@ -622,10 +619,10 @@ using Debug = UnityEngine.Debug;
             // A ray of zero length at the mouse position works as a point test for the slot under
             // the cursor.
             RaycastHit2D hit =
-                Physics2D.Raycast((Vector2)Input.mousePosition, Vector2.zero);
+                Physics2D.Raycast(Input.mousePosition, Vector2.zero);
             if (hit.collider != null && hit.collider.gameObject.CompareTag("slot"))
             {
-                string tempstringneu = System.Text.RegularExpressions.Regex.Match(hit.collider.gameObject.name, @"\d+")
+                string tempstringneu = Regex.Match(hit.collider.gameObject.name, @"\d+")
                     .Value;
                 // The number in the slot name is 1-based, like the slot names above.
                 x = int.Parse(tempstringneu);
@@ -647,12 +644,12 @@ using Debug = UnityEngine.Debug;
         public int getSlotInInventorySystem()
         {
             RaycastHit2D hit =
-                Physics2D.Raycast((Vector2)Input.mousePosition, Vector2.zero);
+                Physics2D.Raycast(Input.mousePosition, Vector2.zero);
             if (hit.collider != null)
             {
                 if (hit.collider.gameObject.CompareTag("slot"))
                 {
-                    string tempstringneu = System.Text.RegularExpressions.Regex
+                    string tempstringneu = Regex
                         .Match(hit.collider.gameObject.name, @"\d+").Value;
                     x = int.Parse(tempstringneu);
                     x = x - 1;
@@ -703,7 +700,7 @@ using Debug = UnityEngine.Debug;
         private void ItemDrop()
         {
             RaycastHit2D hit =
-                Physics2D.Raycast((Vector2)Input.mousePosition, Vector2.zero);
+                Physics2D.Raycast(Input.mousePosition, Vector2.zero);
             if (hit.collider != null && hit.collider.gameObject.CompareTag("slot"))
             {
                 Debug.Log("hit für ItemDrop = " + hit.collider.gameObject.name);
@@ -711,14 +708,14 @@ using Debug = UnityEngine.Debug;
                 if (hit.collider.gameObject.transform.GetChild(0).gameObject)
                 {
                     var temp = hit.collider.gameObject.transform.GetChild(0).gameObject;
-                    string tempstringneu = System.Text.RegularExpressions.Regex.Match(temp.name, @"\d+").Value;
+                    string tempstringneu = Regex.Match(temp.name, @"\d+").Value;
                     int tempIntneu = int.Parse(tempstringneu);
                     tempIntneu = tempIntneu - 1;
                     // An empty slot makes the item access throw. The empty catch turns that into
                     // doing nothing.
                     try
                     {
-                        if (tempIntneu < 16 && itemsinInventory[tempIntneu].gameObject &&
+                        if (tempIntneu < storageCount && itemsinInventory[tempIntneu].gameObject &&
                             itemsinInventory[tempIntneu].gameObject != null)
                         {
                             // A copy of the stored item is spawned 1.1 units to the left of the
@@ -806,7 +803,7 @@ using Debug = UnityEngine.Debug;
         /// 4, and the method returns 2. The cooldown, maximum and level lists are written by index,
         /// not added to. They must already be long enough to hold every spell slot.
         /// </summary>
-        public int AddSpells(List<Spells> neueSpells, System.Collections.Generic.List<float> spellsAblinkzeit, System.Collections.Generic.List<float> spellsAblinkzeitMax, System.Collections.Generic.List<float> spellsLevel)
+        public int AddSpells(List<Spells> neueSpells, List<float> spellsAblinkzeit, List<float> spellsAblinkzeitMax, List<float> spellsLevel)
         {
             int tempforGetPositionInList = VerfuegbareSpells.Count;
             for (int i = 0;  i < neueSpells.Count; i++)
@@ -859,7 +856,7 @@ using Debug = UnityEngine.Debug;
                 SpellsAblinkzeit_Max[i + anzahl] = 1;
                 SpellSlotsUI[i + anzahl].GetComponent<Image>().sprite = SpellSlotsUIBackground;
             }
-            for (int i = 16; i < itemsinInventory.Count; i++)
+            for (int i = storageCount; i < itemsinInventory.Count; i++)
             {
                 if (itemsinInventory[i] != null && itemsinInventory[i].GetComponent<HeilungObjekte>().startPositionInSpellListVomInventorySystem > endwert)
                 {
@@ -1040,11 +1037,10 @@ using Debug = UnityEngine.Debug;
 
 
 
-                List<ItemChanceDungeon> tempGegenstaendeSpawnListe = new List<ItemChanceDungeon>();
                 // Saved items are found by comparing prefab names with the dungeon's spawn list.
                 // If several prefabs share a name, the last one wins. If none matches, the slot
                 // stays as it is.
-                tempGegenstaendeSpawnListe = GameObject.FindGameObjectWithTag("MapGen").GetComponent<TestScript>().ItemChanceDungeonToSpawn;
+                List<ItemChanceDungeon> tempGegenstaendeSpawnListe = GameObject.FindGameObjectWithTag("MapGen").GetComponent<TestScript>().ItemChanceDungeonToSpawn;
                 GameObject temp = null;
                 for (int j = 0; j < tempGegenstaendeSpawnListe.Count; j++)
                 {
@@ -1061,7 +1057,7 @@ using Debug = UnityEngine.Debug;
                     objektArt = temp.GetComponent<HeilungObjekte>().objektArt.ToString();
 
 
-                    if (tempIntneu < 16 || tempIntneu > 36 ||
+                    if (tempIntneu < storageCount || tempIntneu > 36 ||
                         (objektArt == "stiefel" && tempIntneu == 34) ||
                         (objektArt == "helm" && tempIntneu == 17) ||
                         (objektArt == "back" && tempIntneu == 21) ||

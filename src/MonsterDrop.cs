@@ -29,7 +29,7 @@ public class MonsterDrop : MonoBehaviour
             {
                 for (int i = 0; i < WhatToDrop.Count; i++)
                 {
-                    GameObject drop = Instantiate(WhatToDrop[i], transform.position - new Vector3(0, 0, 0), Quaternion.identity);
+                    GameObject drop = Instantiate(WhatToDrop[i], transform.position, Quaternion.identity);
                     // Activated explicitly so that inactive prefabs appear when they are dropped.
                     drop.SetActive(true);
                 }
@@ -47,7 +47,7 @@ public class MonsterDrop : MonoBehaviour
             if (WieVielGoldDrop > 0)
             {
                 Debug.Log("Miau23_2");
-                GameObject coin = Instantiate(GoldCoinGameobjekt, transform.position - new Vector3(0, 0, 0), Quaternion.identity);
+                GameObject coin = Instantiate(GoldCoinGameobjekt, transform.position, Quaternion.identity);
                 coin.SetActive(true);
                 // The coin carries the whole amount, so there is one coin no matter how large the
                 // value is.

@@ -388,7 +388,7 @@ public class Playercrontroller23 : MonoBehaviour
             WeaponBild = neueWaffe.GetComponent<HeilungObjekte>().BildFürSpieler;
             // The picture prefab comes from the weapon's HeilungObjekte component and is
             // instantiated as a child of Waffenrooter.
-            WeaponBild = (GameObject)Instantiate(WeaponBild, Waffenrooter.transform.position, Quaternion.identity);
+            WeaponBild = Instantiate(WeaponBild, Waffenrooter.transform.position, Quaternion.identity);
             WeaponBild.transform.SetParent(Waffenrooter.transform);
             // Turned 180° about Y when facing right to match the flipped player scale.
             if (lookingRight)

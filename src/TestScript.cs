@@ -381,8 +381,8 @@ public class TestScript : MonoBehaviour
         }
 
         //Damit das der Spieler außerhalb vom ausgangstore spawnt mit toter texture
-        int exitZelleX = Random.Range(theRoomPosition.x + 1, theRoomPosition.x + (int)roomSize.x);
-        int exitZelleY = Random.Range(theRoomPosition.y + 1, theRoomPosition.y + (int)roomSize.y);
+        int exitZelleX = Random.Range(theRoomPosition.x + 1, theRoomPosition.x + roomSize.x);
+        int exitZelleY = Random.Range(theRoomPosition.y + 1, theRoomPosition.y + roomSize.y);
 
         Vector3Int ExitZelle = new Vector3Int(exitZelleX, exitZelleY, 0);
         Vector3 ExitWeltPosition = ground.CellToWorld(ExitZelle);
@@ -599,19 +599,19 @@ public class TestScript : MonoBehaviour
         if (randomZahlForAusgang == 0)
         {
             //Langseite ist 0
-            ausgang = (new Vector2Int(0, Random.Range(1, (int)roomSize.y)));//Index out of the bounds fehler hier vorher gesehen
+            ausgang = (new Vector2Int(0, Random.Range(1, roomSize.y)));//Index out of the bounds fehler hier vorher gesehen
         }
         else if (randomZahlForAusgang == 1)
         {
-            ausgang = (new Vector2Int((int)roomSize.x + 1, Random.Range(1, (int)roomSize.y)));
+            ausgang = (new Vector2Int(roomSize.x + 1, Random.Range(1, roomSize.y)));
         }
         else if (randomZahlForAusgang == 2)
         {
-            ausgang = (new Vector2Int(Random.Range(1, (int)roomSize.x), 0));
+            ausgang = (new Vector2Int(Random.Range(1, roomSize.x), 0));
         }
         else if (randomZahlForAusgang == 3)
         {
-            ausgang = (new Vector2Int(Random.Range(1, (int)roomSize.x), (int)roomSize.y + 1));
+            ausgang = (new Vector2Int(Random.Range(1, roomSize.x), roomSize.y + 1));
         }
         ausgangSeite = randomZahlForAusgang;
         return ausgang;
