@@ -428,21 +428,6 @@ public class TestScript : MonoBehaviour
                     istNochGroundVonDavor = true;
                     y = x = 1000;
                 }
-                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null)
-                {
-                    istNochGroundVonDavor = true;
-                    y = x = 1000;
-                }
-                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null)
-                {
-                    istNochGroundVonDavor = true;
-                    y = x = 1000;
-                }
-                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null)
-                {
-                    istNochGroundVonDavor = true;
-                    y = x = 1000;
-                }
             }
         }
 
@@ -486,21 +471,6 @@ public class TestScript : MonoBehaviour
             for (int y = 0; y < h; y++)
             {
                 if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null || istAusserhalbDerMap(x + startPosition.x, y + startPosition.y))
-                {
-                    istNochGroundVonDavor = true;
-                    y = x = 1000;
-                }
-                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null)
-                {
-                    istNochGroundVonDavor = true;
-                    y = x = 1000;
-                }
-                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null)
-                {
-                    istNochGroundVonDavor = true;
-                    y = x = 1000;
-                }
-                if (ground.GetTile(new Vector3Int(x + startPosition.x, y + startPosition.y, 0)) != null)
                 {
                     istNochGroundVonDavor = true;
                     y = x = 1000;
