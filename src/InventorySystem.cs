@@ -283,7 +283,7 @@ using System.Text.RegularExpressions;
         tempIntneu = tempIntneu - 1;
         tempIntalt = tempIntalt - 1;
            
-        string objektArt = "sad";
+        string objektArt;
         if (itemsinInventory[tempIntalt] != null)
         {
             objektArt = itemsinInventory[tempIntalt].GetComponent<HeilungObjekte>().objektArt.ToString();
@@ -1032,7 +1032,7 @@ using System.Text.RegularExpressions;
             {
                 int tempIntneu = i;
                 int tempIntalt = -1;
-                string objektArt = "sad";
+                string objektArt;
 
 
 
